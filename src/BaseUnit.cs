@@ -225,7 +225,7 @@ public class BaseUnit : BaseObj
             foreach(GameObject obj in LIST_POSE) {
                 SpriteRenderer renderer = obj.GetComponent<SpriteRenderer>();
                 if (renderer != null) {
-                    renderer.color = ColorMaster.GetColor(flg ? ColorId.ID.RED : ColorId.ID.BLUE);
+                    renderer.color = ColorMaster.GetColor(flg ? ColorId.ID.THEME_COLOR_2P : ColorId.ID.THEME_COLOR_1P);
                 }
             }
         }
@@ -570,7 +570,7 @@ public class BaseUnit : BaseObj
     /// <summary>
     /// Shows the charge pose now; SubUpdate releases the shot once time counts down to zero.
     /// </summary>
-    protected void ChargeStart(float time, float deg, float power)
+    protected void ChargeStart(float time, float deg, float power = 1f)
     {
         mCpuChargeTime = time;
         mCpuChargeDeg = deg;

@@ -192,8 +192,8 @@ public class BattleSceneManager : BaseSceneManager
 	{
 		AudioManager.Instance.StopBgm();
 
-		// CPU mode returns to the title, every other mode to fighter selection.
-		if(mGameMode == GameModeId.ID.CPU)
+		// The tutorial returns to the title, every other mode to fighter selection.
+		if(mGameMode == GameModeId.ID.TUTORIAL)
 		{
 			CURTAIN.CloseCurtain(false, Global.Instance.GetShareData().mUnitId1P, Global.Instance.GetSystemSD().mTotalPlayTime, "TitleScene");
 		}

@@ -4,10 +4,10 @@ using UnityEngine;
 /// Transform position, rotation and scale are returned as struct copies. Each helper reads the
 /// vector, edits the given axes and assigns it back, leaving the other axes as read.
 /// </summary>
-public class MyGameobjectUtil
+public static class MyGameobjectUtil
 {
 	//LocalPosition
-	public static void SetLocalPosition(GameObject target, float posX, float posY, float posZ)
+	public static void SetLocalPosition(this GameObject target, float posX, float posY, float posZ)
 	{
 		Vector3 pos = target.transform.localPosition;
 		pos.x = posX;
@@ -16,7 +16,7 @@ public class MyGameobjectUtil
 		target.transform.localPosition = pos;
 	}
 	
-	public static void SetLocalPositionXY(GameObject target, float posX, float posY)
+	public static void SetLocalPositionXY(this GameObject target, float posX, float posY)
 	{
 		Vector3 pos = target.transform.localPosition;
 		pos.x = posX;
@@ -24,21 +24,21 @@ public class MyGameobjectUtil
 		target.transform.localPosition = pos;
 	}
 	
-	public static void SetLocalPositionX(GameObject target, float posX)
+	public static void SetLocalPositionX(this GameObject target, float posX)
 	{
 		Vector3 pos = target.transform.localPosition;
 		pos.x = posX;
 		target.transform.localPosition = pos;
 	}
 	
-	public static void SetLocalPositionY(GameObject target, float posY)
+	public static void SetLocalPositionY(this GameObject target, float posY)
 	{
 		Vector3 pos = target.transform.localPosition;
 		pos.y = posY;
 		target.transform.localPosition = pos;
 	}
 	
-	public static void SetLocalPositionZ(GameObject target, float posZ)
+	public static void SetLocalPositionZ(this GameObject target, float posZ)
 	{
 		Vector3 pos = target.transform.localPosition;
 		pos.z = posZ;
@@ -46,7 +46,7 @@ public class MyGameobjectUtil
 	}
 	
 	//LocalEulerAngles
-	public static void SetLocalEuler(GameObject target, float degX, float degY, float degZ)
+	public static void SetLocalEuler(this GameObject target, float degX, float degY, float degZ)
 	{
 		// localEulerAngles is derived from the rotation quaternion. Untouched axes may read back
 		// as equivalent angles rather than the values last set.
@@ -57,21 +57,21 @@ public class MyGameobjectUtil
 		target.transform.localEulerAngles = euler;
 	}
 	
-	public static void SetLocalEulerX(GameObject target, float degX)
+	public static void SetLocalEulerX(this GameObject target, float degX)
 	{
 		Vector3 euler = target.transform.localEulerAngles;
 		euler.x = degX;
 		target.transform.localEulerAngles = euler;
 	}
 	
-	public static void SetLocalEulerY(GameObject target, float degY)
+	public static void SetLocalEulerY(this GameObject target, float degY)
 	{
 		Vector3 euler = target.transform.localEulerAngles;
 		euler.y = degY;
 		target.transform.localEulerAngles = euler;
 	}
 	
-	public static void SetLocalEulerZ(GameObject target, float degZ)
+	public static void SetLocalEulerZ(this GameObject target, float degZ)
 	{
 		Vector3 euler = target.transform.localEulerAngles;
 		euler.z = degZ;
@@ -79,7 +79,7 @@ public class MyGameobjectUtil
 	}
 	
 	//LocalScale
-	public static void SetLocalScale(GameObject target, float scaleX, float scaleY, float scaleZ)
+	public static void SetLocalScale(this GameObject target, float scaleX, float scaleY, float scaleZ)
 	{
 		Vector3 scale = target.transform.localScale;
 		scale.x = scaleX;
@@ -88,7 +88,7 @@ public class MyGameobjectUtil
 		target.transform.localScale = scale;
 	}
 	
-	public static void SetLocalScaleXY(GameObject target, float scaleX, float scaleY)
+	public static void SetLocalScaleXY(this GameObject target, float scaleX, float scaleY)
 	{
 		Vector3 scale = target.transform.localScale;
 		scale.x = scaleX;
@@ -96,14 +96,14 @@ public class MyGameobjectUtil
 		target.transform.localScale = scale;
 	}
 	
-	public static void SetLocalScaleX(GameObject target, float scaleX)
+	public static void SetLocalScaleX(this GameObject target, float scaleX)
 	{
 		Vector3 scale = target.transform.localScale;
 		scale.x = scaleX;
 		target.transform.localScale = scale;
 	}
 	
-	public static void SetLocalScaleY(GameObject target, float scaleY)
+	public static void SetLocalScaleY(this GameObject target, float scaleY)
 	{
 		Vector3 scale = target.transform.localScale;
 		scale.y = scaleY;

@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class MyImageUtil
+public static class MyImageUtil
 {
 	//LocalScale
-	public static void SetLocalScale(Image target, float scaleX, float scaleY)
+	public static void SetLocalScale(this Image target, float scaleX, float scaleY)
 	{
 		Vector2 scale = target.transform.localScale;
 		scale.x = scaleX;
@@ -12,14 +12,14 @@ public class MyImageUtil
 		target.transform.localScale = scale;
 	}
 	
-	public static void SetLocalScaleX(Image target, float scaleX)
+	public static void SetLocalScaleX(this Image target, float scaleX)
 	{
 		Vector2 scale = target.transform.localScale;
 		scale.x = scaleX;
 		target.transform.localScale = scale;
 	}
 	
-	public static void SetLocalScaleY(Image target, float scaleY)
+	public static void SetLocalScaleY(this Image target, float scaleY)
 	{
 		Vector2 scale = target.transform.localScale;
 		scale.y = scaleY;
@@ -27,7 +27,7 @@ public class MyImageUtil
 	}
 
 	//透過度
-	public static void SetOpacity(Image target, float opacity)
+	public static void SetOpacity(this Image target, float opacity)
 	{
 		// Color is a struct, so it is copied, given the new alpha and assigned back, keeping RGB.
 		Color color = target.color;

@@ -84,7 +84,7 @@ public class RankingBoard : MonoBehaviour {
 		}
 
 		// 未ランク
-		if(Global.Instance.GetShareData().mUnrankedUnitId != UnitSaveData.ID.NONE) {
+		if(Global.Instance.GetShareData().mUnrankedUnitId != UnitId.ID.ZERO) {
 			UNRANKED_LINE.gameObject.SetActive(true);
 			// Rank 0 marks the score as unranked, and this line is always highlighted.
 			this.UNRANKED_LINE.InitRankingLine(0,
@@ -133,7 +133,7 @@ public class RankingBoard : MonoBehaviour {
 		}
 
 		// 未ランク
-		if(Global.Instance.GetShareData().mUnrankedUnitId != UnitSaveData.ID.NONE) {
+		if(Global.Instance.GetShareData().mUnrankedUnitId != UnitId.ID.ZERO) {
 			UNRANKED_LINE.gameObject.SetActive(true);
 			this.UNRANKED_LINE.InitRankingLine(0,
 				Global.Instance.GetShareData().mUnrankedScore,

@@ -85,7 +85,7 @@ public class UnitBattlecrab : BaseUnit {
 	protected override int SubGetNowBodyPower() {
 		// Hit strength by pose, e.g. with mAttackPower 10: stand 0, BR 7, T1 5, T2 20, others 10.
 		switch (GetPicIndex()) {
-			case BasePicLoader.PIC_IDX_STAND:
+			case POSE_IDX_STAND:
 				return 0;
 			case PIC_IDX_ATK_BR:
 				// The cast truncates toward zero, so 10 * 0.75 = 7.5 gives 7.

@@ -59,7 +59,7 @@ public class UnitBirdman : BaseUnit {
 	/// <returns>現在の波紋の強さ</returns>
 	protected override int SubGetNowBodyPower() {
 		switch (GetPicIndex()) {
-			case BasePicLoader.PIC_IDX_STAND:
+			case POSE_IDX_STAND:
 				return 0;
 		}
 		return GetParam().mAttackPower;

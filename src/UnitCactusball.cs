@@ -71,7 +71,7 @@ public class UnitCactusball : BaseUnit {
 			// Only the sprite of the current pose is swapped; the other renderers keep their last
 			// frame.
 			switch (GetPicIndex()) {
-				case BasePicLoader.PIC_IDX_ENTRY:
+				case POSE_IDX_ENTRY:
 					SPRITE_ENTRY.sprite = LIST_PIC_ROLLING[mRollingPicIndex];
 					break;
 				case PIC_IDX_ATK_TR:
@@ -93,7 +93,7 @@ public class UnitCactusball : BaseUnit {
 	/// <returns>現在の波紋の強さ</returns>
 	protected override int SubGetNowBodyPower() {
 		switch (GetPicIndex()) {
-			case BasePicLoader.PIC_IDX_STAND:
+			case POSE_IDX_STAND:
 				return 0;
 		}
 		return GetParam().mAttackPower;

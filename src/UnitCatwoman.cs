@@ -47,7 +47,7 @@ public class UnitCatwoman : BaseUnit {
 	/// <returns>現在の波紋の強さ</returns>
 	protected override int SubGetNowBodyPower() {
 		switch (GetPicIndex()) {
-			case BasePicLoader.PIC_IDX_STAND:
+			case POSE_IDX_STAND:
 				return 0;
 			case PIC_IDX_ATK_R:
 				// Integer division: mAttackPower 7 gives 3.

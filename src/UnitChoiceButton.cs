@@ -48,7 +48,7 @@ public class UnitChoiceButton : MonoBehaviour {
     /// </summary>
     public void UpdateUnlockState() {
         mUnlockFlg = Global.Instance.GetRankingSD().CheckUnlock(mUnitId);
-        IMG_UNIT.color = ColorMaster.GetColor(mUnlockFlg ? ColorId.ID.WHITE : ColorId.ID.DARK);
+        IMG_UNIT.color = ColorMaster.GetColor(mUnlockFlg ? ColorId.ID.WHITE : ColorId.ID.GRAY);
     }
 
     public void ButtonAtion() {

@@ -162,7 +162,7 @@ public class UnitSelectPanel : MonoBehaviour
 		{
 			BF_CPU.UpdateString("CPU");
 			BF_CPU.SetColor(Color.white);
-			BTN_CPU.color = ColorMaster.GetColor(PLAYER2_SIDE ? ColorId.ID.UNIT_BUTTON_1P : ColorId.ID.UNIT_BUTTON_2P);
+			BTN_CPU.color = ColorMaster.GetColor(PLAYER2_SIDE ? ColorId.ID.THEME_COLOR_1P : ColorId.ID.THEME_COLOR_2P);
 		}
 		else
 		{
@@ -329,7 +329,7 @@ public class UnitSelectPanel : MonoBehaviour
 			UnitChoiceButton button = LIST_CHOICE_BUTTON [i];
 			if (button.GetUnitId() == mUnitId) {
 				// Same side-to-colour mapping as the CPU button in SetCpuFlg.
-				button.SetButtonColor(ColorMaster.GetColor(PLAYER2_SIDE ? ColorId.ID.UNIT_BUTTON_1P : ColorId.ID.UNIT_BUTTON_2P));
+				button.SetButtonColor(ColorMaster.GetColor(PLAYER2_SIDE ? ColorId.ID.THEME_COLOR_1P : ColorId.ID.THEME_COLOR_2P));
 			} else {
 				// Even indexes are the top row, so i % 4 of 0 or 3 gives a checkerboard. Column 0
 				// is light on top, and column 1 is light on the bottom.

@@ -662,7 +662,7 @@ public class WorldManager : MonoBehaviour {
 						AudioManager.Instance.PlayBgm(SoundId.ID.JINGLE_WIN, false);
 					} else if (mGameMode == GameModeId.ID.VS) {
 						CONTINUE_BOARD.OpenContinueBoard(true, false, GetUnit(1).IsCpu());
-						AudioManager.Instance.PlayBgm(GetUnit(1).IsCpu() ? SoundId.ID.BGM_ADVANCE : SoundId.ID.BGM_BATTLE, false);
+						AudioManager.Instance.PlayBgm(GetUnit(1).IsCpu() ? SoundId.ID.BGM_VS_RESULT : SoundId.ID.BGM_BATTLE, false);
 					} else if (mGameMode == GameModeId.ID.TUTORIAL) {
 						CONTINUE_BOARD.OpenContinueBoard(true, false, true);
 						AudioManager.Instance.PlayBgm(SoundId.ID.JINGLE_WIN, false);
