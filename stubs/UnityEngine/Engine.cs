@@ -19,6 +19,9 @@ namespace UnityEngine
 		static readonly HashSet<(BoxCollider2D, BoxCollider2D)> sTouching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 		static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
 
+		/// <summary>Exceptions thrown by the scripts' life cycle and event methods.</summary>
+		public static readonly List<Exception> Errors = new List<Exception>();
+
 		/// <summary>Set by Application.Quit; the host's loop ends.</summary>
 		public static bool QuitRequested;
 
@@ -53,7 +56,9 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				// As in the engine, the exception is logged and the frame goes on.
+				Errors.Add(e.InnerException);
+				Console.WriteLine("[exception] " + e.InnerException);
 			}
 		}
 
@@ -184,6 +189,7 @@ namespace UnityEngine
 			Time.time = 0;
 			QuitRequested = false;
 			Input.Keys.Clear();
+			Errors.Clear();
 		}
 	}
 

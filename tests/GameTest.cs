@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game as the host does, on an empty save folder of its own run: the
+/// engine, the game's singletons and the save files are cleared first. Global fixes its save
+/// paths once a process, so the folder is one per test run and emptied for each test.
+/// </summary>
+public abstract class GameTest
+{
+	protected static readonly string SAVE_DIR = Path.Combine(Path.GetTempPath(), "slingfighter-tests-" + Environment.ProcessId);
+
+	protected GameTest()
+	{
+		Application.persistentDataPath = SAVE_DIR;
+		if (Directory.Exists(SAVE_DIR)) Directory.Delete(SAVE_DIR, true);
+		Directory.CreateDirectory(SAVE_DIR);
+		Engine.Reset();
+		Restart();
+	}
+
+	/// <summary>A new process as far as the game can tell: its singletons are made again from the save files.</summary>
+	protected static void Restart()
+	{
+		foreach (Type type in new[] { typeof(Global), typeof(AudioManager) }) {
+			type.GetField("mInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		}
+		Engine.Reset();
+		UnityEngine.Advertisements.Advertisement.NextResult = UnityEngine.Advertisements.ShowResult.Skipped;
+	}
+
+	protected static void Start()
+	{
+		Program.Start();
+		Program.Wait(0.1f);
+	}
+
+	protected static void Run(params string[] lines)
+	{
+		foreach (string line in lines) Program.Run(line);
+	}
+
+	protected static T Find<T>(int index = 0) where T : class
+	{
+		return Engine.AllObjects().Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c != null).ElementAt(index);
+	}
+
+	protected static string Scene { get { return SceneManager.ActiveScene; } }
+
+	protected static void NoErrors()
+	{
+		Assert.Empty(Engine.Errors);
+	}
+}
