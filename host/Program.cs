@@ -98,7 +98,8 @@ public static class Program
 			.Select(go => go.GetComponent(typeof(BaseSceneManager).Assembly.GetType(typeAndIndex[0]) ?? throw new ArgumentException("no type " + typeAndIndex[0])))
 			.Where(c => c != null).ElementAtOrDefault(index);
 		if (component == null) throw new ArgumentException("no active " + parts[0]);
-		MethodInfo method = component.GetType().GetMethods().First(m => m.Name == parts[1] && m.GetParameters().Length == args.Length);
+		MethodInfo method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == args.Length)
+			?? throw new ArgumentException("no method " + parts[1] + " with " + args.Length + " arguments on " + parts[0]);
 		object[] values = method.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
 		method.Invoke(component, values);
 	}

@@ -35,12 +35,17 @@ public class SceneBuilder
 		{ "LIST_RANK_LINE", 0 }, { "LIST_UNIT", 0 }, { "LIST_WORLD_HUD", 0 }, { "BTN_LIST_RANGE", 10 },
 	};
 
+	// Boards that wait hidden until the code opens them.
+	static readonly string[] INACTIVE = { "CONTINUE_BOARD", "RESULT_BOARD", "BOARD" };
+
 	const int POSE_NUM = 24;
 	const int ATTACK_POSE_START = 10;
 
 	readonly Dictionary<Type, Component> mShared = new Dictionary<Type, Component>();
 	readonly Dictionary<string, GameObject> mPrefabs = new Dictionary<string, GameObject>();
 	readonly List<Component> mPath = new List<Component>();
+	// Where the references of the component being filled go: its own object, or its BOARD once made.
+	GameObject mParent;
 
 	public static void Build(string sceneName)
 	{
@@ -70,6 +75,8 @@ public class SceneBuilder
 	void Fill(Component owner)
 	{
 		mPath.Add(owner);
+		GameObject parent = mParent;
+		mParent = owner.gameObject;
 		for (Type type = owner.GetType(); type != typeof(MonoBehaviour); type = type.BaseType) {
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
 				object value = field.GetValue(owner);
@@ -84,9 +91,14 @@ public class SceneBuilder
 				if (value != null) {
 					field.SetValue(owner, value);
 				}
+				if (field.Name == "BOARD") {
+					// A board's texts and buttons sit on it, so they hide with it.
+					mParent = (GameObject)value;
+				}
 			}
 		}
 		mPath.RemoveAt(mPath.Count - 1);
+		mParent = parent;
 		SetSide(owner);
 	}
 
@@ -108,13 +120,15 @@ public class SceneBuilder
 		if (type == typeof(GameObject)) {
 			if (name == "UNIT_POOL") return MakeUnitPool();
 			if (name.StartsWith("PREFAB_")) return MakePrefab(name);
-			return Child(owner.gameObject, name);
+			GameObject child = Child(mParent, name);
+			child.SetActive(!INACTIVE.Contains(name));
+			return child;
 		}
 		if (typeof(Component).IsAssignableFrom(type)) {
 			Component found = mPath.LastOrDefault(c => type.IsInstanceOfType(c));
 			if (found == null && mShared.TryGetValue(type, out Component shared)) found = shared;
 			if (found != null) return found;
-			Component made = MakeChild(owner.gameObject, name, type);
+			Component made = MakeChild(mParent, name, type);
 			if (SHARED.Contains(type) || type.Name.EndsWith("SceneManager")) mShared[type] = made;
 			return made;
 		}
@@ -131,7 +145,7 @@ public class SceneBuilder
 		if (name == "LIST_BACKGROUND") {
 			for (FieldId.ID id = 0; id < FieldId.ID.NUM; id++) {
 				Type bg = item.Assembly.GetType("Bg" + Pascal(id.ToString())) ?? typeof(BaseBackground);
-				list.Add(MakeChild(owner.gameObject, id.ToString(), bg));
+				list.Add(MakeChild(mParent, id.ToString(), bg));
 			}
 			return list;
 		}
@@ -150,6 +164,7 @@ public class SceneBuilder
 	Component MakeChild(GameObject parent, string name, Type type)
 	{
 		GameObject go = Child(parent, name);
+		go.SetActive(!INACTIVE.Contains(name));
 		Component made = go.AddComponent(type);
 		if (COMPANION.TryGetValue(type, out Type companion)) go.AddComponent(companion);
 		if (made is Selectable selectable) selectable.image = go.AddComponent<Image>();
