@@ -21,6 +21,8 @@ public class SceneBuilder
 		{ typeof(BitmapFont), typeof(Text) },
 		{ typeof(MainCamera), typeof(Camera) },
 		{ typeof(Effect), typeof(SpriteRenderer) },
+		{ typeof(OptionVolumeButton), typeof(Image) },
+		{ typeof(UnitChoiceButton), typeof(Image) },
 	};
 
 	// Prefabs whose component the field name does not tell.

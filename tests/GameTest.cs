@@ -54,6 +54,48 @@ public abstract class GameTest
 
 	protected static string Scene { get { return SceneManager.ActiveScene; } }
 
+	/// <summary>With a minute of play saved, the game starts at the title.</summary>
+	protected static void StartAtTitle()
+	{
+		Global.Instance.GetSystemSD().AddTotalPlayTime(60);
+		Global.Instance.SaveSystemSD();
+		Restart();
+		Start();
+		Program.Wait(1);
+		Assert.Equal("TitleScene", Scene);
+	}
+
+	/// <summary>From the title, through the select screen, to a bout that has begun.</summary>
+	protected static void StartBout(string titleButton)
+	{
+		StartAtTitle();
+		Run("tap TitleSceneManager." + titleButton, "wait 1.5", "tap SelectSceneManager.GoBattle");
+		WaitForBout();
+	}
+
+	protected static void WaitForBout()
+	{
+		for (int i = 0; i < 600 && !(Scene == "BattleScene" && World.IsAbleOpenMenu()); i++) Program.Frame();
+		Assert.True(World.IsAbleOpenMenu());
+	}
+
+	protected static WorldManager World { get { return Find<WorldManager>(); } }
+
+	protected static BaseUnit Unit(int index) { return World.LIST_UNIT[index]; }
+
+	/// <summary>Knocks a fighter out as a last hit would.</summary>
+	protected static void KnockOut(int index)
+	{
+		Unit(index).AddDamage(Unit(index).GetLife(), false, EffectId.ID.ZERO, SoundId.ID.SE_ZERO);
+	}
+
+	/// <summary>The visible text of the named object, or null.</summary>
+	protected static string Text(string objectName)
+	{
+		return Engine.AllObjects().Where(go => go.name == objectName && go.activeInHierarchy)
+			.Select(go => go.GetComponent<UnityEngine.UI.Text>()?.text).FirstOrDefault();
+	}
+
 	protected static void NoErrors()
 	{
 		Assert.Empty(Engine.Errors);

@@ -30,11 +30,12 @@ namespace UnityEngine
 		public float volume = 1;
 		public bool loop;
 
-		public void Play() { Console.WriteLine("[sound] play " + Name() + (loop ? " (loop)" : "")); }
-		public void PlayOneShot(AudioClip one) { Console.WriteLine("[sound] se " + (one ? one.name : "(none)")); }
+		public void Play() { Console.WriteLine("[sound] play " + Name() + (loop ? " (loop)" : "") + Volume()); }
+		public void PlayOneShot(AudioClip one) { Console.WriteLine("[sound] se " + (one ? one.name : "(none)") + Volume()); }
 		public void Stop() { Console.WriteLine("[sound] stop " + Name()); }
 
 		string Name() { return clip ? clip.name : "(none)"; }
+		string Volume() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, " at volume {0:0.0}", volume); }
 	}
 
 	public class Collider2D : Behaviour { }
