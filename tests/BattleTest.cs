@@ -1,0 +1,82 @@
+using Xunit;
+
+public class BattleTest : GameTest
+{
+	[Fact]
+	public void ASlingInputMovesAndAttacksAndAHitCountsAComboAndLowersLife()
+	{
+		StartBout("BtnArcade");
+		Unit(1).SetCpuFlg(false);
+		Unit(1).SetPosX(Unit(0).GetPosX() + 0.3f);
+		float startX = Unit(0).GetPosX();
+		// Pulling left launches the fighter right, toward the opponent.
+		Run("touch down 0 -100", "touch move -50 -100", "wait 0.1", "touch up -50 -100");
+		Program.Wait(0.05f);
+		Assert.True(Unit(0).GetPosX() > startX);
+		Assert.True(Unit(0).IsAttacking());
+
+		int life = Unit(1).GetLife();
+		for (int i = 0; i < 120 && Unit(1).GetLife() == life; i++) Program.Frame();
+		Assert.True(Unit(1).GetLife() < life);
+		Assert.Equal(1, Unit(0).GetComboNum());
+		NoErrors();
+	}
+
+	[Fact]
+	public void AKnockoutEndsTheBoutAndALossOffersContinue()
+	{
+		StartBout("BtnArcade");
+		KnockOut(0);
+		Program.Wait(4);
+		Assert.False(World.IsAbleOpenMenu());
+		Assert.Equal("YOU LOSE", Text("BF_RESULT"));
+		Assert.Equal("CONTINUE", Text("BF_CONTINUE"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void ContinueInArcadeCountsAContinueAndRestartsTheBout()
+	{
+		StartBout("BtnArcade");
+		KnockOut(0);
+		Program.Wait(4);
+		Run("tap ContinueBoard.BtnContinue");
+		Assert.Null(Text("BF_RESULT"));
+		WaitForBout();
+		Assert.Equal(1, Global.Instance.GetPlaySD().GetScoreDetailValue(ScoreDetailId.ID.CONTINUE));
+		Assert.Equal(Unit(0).GetParam().mMaxLife, Unit(0).GetLife());
+		NoErrors();
+	}
+
+	[Fact]
+	public void ExitFromTheContinueBoardLeavesForSelect()
+	{
+		StartBout("BtnArcade");
+		KnockOut(0);
+		Program.Wait(4);
+		Run("tap ContinueBoard.BtnExit", "wait 1");
+		Assert.Equal("SelectScene", Scene);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheTutorialStepFollowsTheDollsLifeAndExitGoesToTheTitle()
+	{
+		StartBout("BtnGoTutorial");
+		BaseUnit doll = Unit(1);
+		doll.SetLifeRatio(0.6f);
+		Program.Wait(0.1f);
+		Assert.Equal("3 / 5", Text("BF_ROUND"));
+		doll.SetLifeRatio(0.3f);
+		Program.Wait(0.1f);
+		Assert.Equal("5 / 5", Text("BF_ROUND"));
+
+		KnockOut(1);
+		Program.Wait(4);
+		Assert.Equal("CONGRATULATIONS !", Text("BF_ROUND"));
+		Assert.Equal("RETRY", Text("BF_CONTINUE"));
+		Run("tap ContinueBoard.BtnExit", "wait 1");
+		Assert.Equal("TitleScene", Scene);
+		NoErrors();
+	}
+}
