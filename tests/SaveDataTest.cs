@@ -19,4 +19,20 @@ public class SaveDataTest : GameTest
 		Restart();
 		Assert.Equal(75, Global.Instance.GetSystemSD().mTotalPlayTime);
 	}
+
+	[Fact]
+	public void PlayAndRankingDataSurviveARestart()
+	{
+		Global.Instance.GetPlaySD().InitPlaySaveData(GameModeId.ID.ENDLESS);
+		Global.Instance.GetPlaySD().mRoundNum = 4;
+		Global.Instance.SavePlaySD();
+		Global.Instance.GetRankingSD().InsertEndlessScore(UnitId.ID.ANGEL, 12);
+		Global.Instance.SaveRankingSD();
+
+		Restart();
+		Assert.Equal(GameModeId.ID.ENDLESS, Global.Instance.GetPlaySD().GetGameMode());
+		Assert.Equal(4, Global.Instance.GetPlaySD().mRoundNum);
+		Assert.Equal(12, Global.Instance.GetRankingSD().GetEndlessScore(0));
+		Assert.Equal(UnitId.ID.ANGEL, Global.Instance.GetRankingSD().GetEndlessUnitId(0));
+	}
 }
