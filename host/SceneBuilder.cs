@@ -156,9 +156,13 @@ public class SceneBuilder
 			// Sprite and object lists are frames and parts; component lists hold the one the code clones.
 			count = (item == typeof(Sprite) || item == typeof(GameObject)) ? 3 : 1;
 		}
+		// The elements, and the clones the code makes beside them, stand together in a group of their own.
+		GameObject parent = mParent;
+		if (item != typeof(Sprite) && count > 0) mParent = Child(parent, name + "_GROUP");
 		for (int i = 0; i < count; i++) {
 			list.Add(Make(owner, count == 1 ? name : name + "_" + i, item));
 		}
+		mParent = parent;
 		return list;
 	}
 
