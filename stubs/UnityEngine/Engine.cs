@@ -98,7 +98,6 @@ namespace UnityEngine
 		public static void Frame(float deltaTime)
 		{
 			Time.deltaTime = deltaTime;
-			Time.time += deltaTime;
 			foreach (MonoBehaviour mb in Behaviours.ToList())
 			{
 				if (Running(mb) && !mb.mStarted)
@@ -186,7 +185,6 @@ namespace UnityEngine
 			Unload();
 			Coroutines.Clear();
 			sTouching.Clear();
-			Time.time = 0;
 			QuitRequested = false;
 			Input.Keys.Clear();
 			Errors.Clear();

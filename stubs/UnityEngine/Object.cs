@@ -20,8 +20,6 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) { return IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
-		public override bool Equals(object o) { return o is Object x ? this == x : o == null && mDestroyed; }
-		public override int GetHashCode() { return base.GetHashCode(); }
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
@@ -148,7 +146,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform mParent;
 		internal List<Transform> mChildren = new List<Transform>();
@@ -166,9 +164,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return mParent; } set { SetParent(value); } }
 		public Transform root { get { return mParent == null ? this : mParent.root; } }
-		public int childCount { get { return mChildren.Count; } }
-		public Transform GetChild(int index) { return mChildren[index]; }
-		public IEnumerator GetEnumerator() { return mChildren.ToList().GetEnumerator(); }
 
 		public void SetParent(Transform newParent)
 		{
