@@ -19,6 +19,10 @@ public class BattleTest : GameTest
 		for (int i = 0; i < 120 && Unit(1).GetLife() == life; i++) Program.Frame();
 		Assert.True(Unit(1).GetLife() < life);
 		Assert.Equal(1, Unit(0).GetComboNum());
+		Program.Wait(0.5f);
+		LifeBar bar = Find<LifeBar>();
+		Assert.Equal(Unit(1).GetLifeRatio(), bar.BAR_2P.transform.localScale.x, 3);
+		Assert.Equal(1f, bar.BAR_1P.transform.localScale.x, 3);
 		NoErrors();
 	}
 
