@@ -81,10 +81,12 @@ public static class Program
 				Console.WriteLine("unknown command: " + words[0]);
 				break;
 			}
-		} catch (Exception e) when (!(e is TargetInvocationException)) {
-			Console.WriteLine("error: " + e.Message);
 		} catch (TargetInvocationException e) {
+			Engine.Errors.Add(e.InnerException);
 			Console.WriteLine("[exception] " + e.InnerException);
+		} catch (Exception e) {
+			Engine.Errors.Add(e);
+			Console.WriteLine("error: " + e.Message);
 		}
 	}
 

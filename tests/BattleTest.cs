@@ -66,7 +66,9 @@ public class BattleTest : GameTest
 	[Fact]
 	public void TheTutorialStepFollowsTheDollsLifeAndExitGoesToTheTitle()
 	{
-		StartBout("BtnGoTutorial");
+		StartAtTitle();
+		Run("tap TitleSceneManager.BtnGoTutorial");
+		WaitForBout();
 		BaseUnit doll = Unit(1);
 		doll.SetLifeRatio(0.6f);
 		Program.Wait(0.1f);

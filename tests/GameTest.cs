@@ -29,6 +29,7 @@ public abstract class GameTest
 	/// <summary>A new process as far as the game can tell: its singletons are made again from the save files.</summary>
 	protected static void Restart()
 	{
+		NoErrors();
 		foreach (Type type in new[] { typeof(Global), typeof(AudioManager) }) {
 			type.GetField("mInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		}
