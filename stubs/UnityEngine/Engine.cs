@@ -39,14 +39,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a life cycle or event method by name, private and inherited ones included.</summary>
-		public static void Send(Component target, string method, params object[] args)
+		internal static void Send(Component target, string method, params object[] args)
 		{
 			Type type = target.GetType();
 			if (!sMethods.TryGetValue((type, method), out MethodInfo info))
 			{
 				for (Type t = type; t != null && info == null; t = t.BaseType)
-					info = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args.Select(a => a.GetType()).ToArray(), null)
-						?? t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+					info = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+						.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
 				sMethods[(type, method)] = info;
 			}
 			if (info == null) return;
