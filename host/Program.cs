@@ -96,9 +96,7 @@ public static class Program
 		string[] parts = target.Split('.');
 		string[] typeAndIndex = parts[0].Split('#');
 		int index = typeAndIndex.Length > 1 ? int.Parse(typeAndIndex[1]) : 0;
-		Component component = Engine.AllObjects().Where(go => go.activeInHierarchy)
-			.Select(go => go.GetComponent(typeof(BaseSceneManager).Assembly.GetType(typeAndIndex[0]) ?? throw new ArgumentException("no type " + typeAndIndex[0])))
-			.Where(c => c != null).ElementAtOrDefault(index);
+		Component component = Find(typeof(BaseSceneManager).Assembly.GetType(typeAndIndex[0]) ?? throw new ArgumentException("no type " + typeAndIndex[0]), index);
 		if (component == null) throw new ArgumentException("no active " + parts[0]);
 		MethodInfo method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == args.Length)
 			?? throw new ArgumentException("no method " + parts[1] + " with " + args.Length + " arguments on " + parts[0]);
@@ -109,12 +107,19 @@ public static class Program
 	/// <summary>touch down|move|up X Y, through the battle scene's input panel.</summary>
 	public static void Touch(string phase, Vector2 position)
 	{
-		BattleInputPanel panel = Engine.AllObjects().Select(go => go.GetComponent<BattleInputPanel>()).First(p => p != null);
+		BattleInputPanel panel = (BattleInputPanel)Find(typeof(BattleInputPanel), 0);
 		PointerEventData data = new PointerEventData { position = position };
 		if (phase == "down") panel.OnTouchBegan(data);
 		else if (phase == "move") panel.OnTouchMove(data);
 		else if (phase == "up") panel.OnTouchEnd(data);
 		else throw new ArgumentException("touch down|move|up");
+	}
+
+	/// <summary>The N-th active component of a type, in hierarchy order, or null.</summary>
+	public static Component Find(Type type, int index)
+	{
+		return Engine.AllObjects().Where(go => go.activeInHierarchy).Select(go => go.GetComponent(type))
+			.Where(c => c != null).ElementAtOrDefault(index);
 	}
 
 	/// <summary>The scene's name and every visible text, labelled by its object's name.</summary>

@@ -122,9 +122,7 @@ public class SceneBuilder
 		if (type == typeof(GameObject)) {
 			if (name == "UNIT_POOL") return MakeUnitPool();
 			if (name.StartsWith("PREFAB_")) return MakePrefab(name);
-			GameObject child = Child(mParent, name);
-			child.SetActive(!INACTIVE.Contains(name));
-			return child;
+			return Child(mParent, name);
 		}
 		if (typeof(Component).IsAssignableFrom(type)) {
 			Component found = mPath.LastOrDefault(c => type.IsInstanceOfType(c));
@@ -170,7 +168,6 @@ public class SceneBuilder
 	Component MakeChild(GameObject parent, string name, Type type)
 	{
 		GameObject go = Child(parent, name);
-		go.SetActive(!INACTIVE.Contains(name));
 		Component made = go.AddComponent(type);
 		if (COMPANION.TryGetValue(type, out Type companion)) go.AddComponent(companion);
 		if (made is Selectable selectable) selectable.image = go.AddComponent<Image>();
@@ -183,6 +180,7 @@ public class SceneBuilder
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent.transform);
+		go.SetActive(!INACTIVE.Contains(name));
 		return go;
 	}
 

@@ -48,9 +48,9 @@ public abstract class GameTest
 		foreach (string line in lines) Program.Run(line);
 	}
 
-	protected static T Find<T>(int index = 0) where T : class
+	protected static T Find<T>(int index = 0) where T : Component
 	{
-		return Engine.AllObjects().Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c != null).ElementAt(index);
+		return (T)Program.Find(typeof(T), index);
 	}
 
 	protected static string Scene { get { return SceneManager.ActiveScene; } }

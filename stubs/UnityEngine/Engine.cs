@@ -126,9 +126,8 @@ namespace UnityEngine
 
 		static void Triggers()
 		{
-			List<BoxCollider2D> boxes = Roots.ToList().SelectMany(r => Walk(r.transform))
-				.Where(t => t.gameObject.activeInHierarchy)
-				.SelectMany(t => t.gameObject.mComponents.OfType<BoxCollider2D>()).Where(b => b.enabled).ToList();
+			List<BoxCollider2D> boxes = AllObjects().Where(go => go.activeInHierarchy)
+				.SelectMany(go => go.mComponents.OfType<BoxCollider2D>()).Where(b => b.enabled).ToList();
 			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
@@ -136,13 +135,18 @@ namespace UnityEngine
 			foreach (var pair in now)
 			{
 				if (sTouching.Contains(pair)) continue;
-				foreach (MonoBehaviour mb in pair.Item1.gameObject.mComponents.OfType<MonoBehaviour>().ToList())
-					if (mb) Send(mb, "OnTriggerEnter2D", pair.Item2);
-				foreach (MonoBehaviour mb in pair.Item2.gameObject.mComponents.OfType<MonoBehaviour>().ToList())
-					if (mb) Send(mb, "OnTriggerEnter2D", pair.Item1);
+				Enter(pair.Item1, pair.Item2);
+				Enter(pair.Item2, pair.Item1);
 			}
 			sTouching.Clear();
 			sTouching.UnionWith(now);
+		}
+
+		/// <summary>OnTriggerEnter2D on every behaviour of the box's object.</summary>
+		static void Enter(BoxCollider2D box, BoxCollider2D other)
+		{
+			foreach (MonoBehaviour mb in box.gameObject.mComponents.OfType<MonoBehaviour>().ToList())
+				if (mb) Send(mb, "OnTriggerEnter2D", other);
 		}
 
 		static void FlushDestroys()
