@@ -100,6 +100,9 @@ public static class Program
 		if (component == null) throw new ArgumentException("no active " + parts[0]);
 		MethodInfo method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == args.Length)
 			?? throw new ArgumentException("no method " + parts[1] + " with " + args.Length + " arguments on " + parts[0]);
+		if (method.GetParameters().Any(p => p.ParameterType == typeof(UnityEngine.Advertisements.ShowResult))) {
+			throw new ArgumentException(parts[1] + " takes an ad's result, which only the ad service gives");
+		}
 		object[] values = method.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
 		method.Invoke(component, values);
 	}
@@ -122,10 +125,11 @@ public static class Program
 			.Where(c => c != null).ElementAtOrDefault(index);
 	}
 
-	/// <summary>The scene's name and every visible text, labelled by its object's name.</summary>
+	/// <summary>The scene's name, its active buttons (BTN_ objects) on one line, and every visible text, labelled by its object's name.</summary>
 	public static void Show()
 	{
 		Console.WriteLine("scene: " + SceneManager.ActiveScene);
+		Console.WriteLine("  buttons: " + string.Join(" ", Engine.AllObjects().Where(go => go.activeInHierarchy && go.name.StartsWith("BTN_")).Select(go => go.name)));
 		foreach (GameObject go in Engine.AllObjects().Where(go => go.activeInHierarchy)) {
 			Text text = go.GetComponent<Text>();
 			if (text != null && text.text != "" && text.color.a > 0) {

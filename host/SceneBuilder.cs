@@ -35,6 +35,12 @@ public class SceneBuilder
 	// How many elements a list holds where one is not right.
 	static readonly Dictionary<string, int> LIST_COUNT = new Dictionary<string, int> {
 		{ "LIST_RANK_LINE", 0 }, { "LIST_UNIT", 0 }, { "LIST_WORLD_HUD", 0 }, { "BTN_LIST_RANGE", 10 },
+		{ "BulletDarkBallL.LIST_PIC", 6 },
+	};
+
+	// Parts that sit inside a group of the same component, so they hide with it.
+	static readonly Dictionary<string, string> INSIDE = new Dictionary<string, string> {
+		{ "BTN_CPU", "BTN_CPU_GROUP" }, { "BF_CPU", "BTN_CPU_GROUP" },
 	};
 
 	// Boards that wait hidden until the code opens them.
@@ -89,7 +95,10 @@ public class SceneBuilder
 				if (owner is BaseUnit && (field.Name == "PREFAB_COIN" || field.Name == "PREFAB_SHADOW")) {
 					continue;
 				}
+				GameObject at = mParent;
+				if (INSIDE.TryGetValue(field.Name, out string group)) mParent = (GameObject)type.GetField(group).GetValue(owner);
 				value = Make(owner, field.Name, field.FieldType);
+				mParent = at;
 				if (value != null) {
 					field.SetValue(owner, value);
 				}
@@ -108,7 +117,11 @@ public class SceneBuilder
 	void SetSide(Component owner)
 	{
 		bool second = owner.name.EndsWith("2");
-		if (owner is PowerRing ring) ring.IS_1P = !second;
+		if (owner is PowerRing ring) {
+			ring.IS_1P = !second;
+			// 2P's camera is turned half a circle, so its pull is mirrored.
+			ring.REFLECT = second;
+		}
 		if (owner is PauseBoard pause) pause.IS_1P = !second;
 		if (owner is MainCamera camera) camera.POS_TOP = !second;
 		if (owner is UnitSelectPanel panel) panel.PLAYER2_SIDE = second;
@@ -150,7 +163,7 @@ public class SceneBuilder
 			return list;
 		}
 		int count;
-		if (!LIST_COUNT.TryGetValue(name, out count)) {
+		if (!LIST_COUNT.TryGetValue(owner.GetType().Name + "." + name, out count) && !LIST_COUNT.TryGetValue(name, out count)) {
 			// Sprite and object lists are frames and parts; component lists hold the one the code clones.
 			count = (item == typeof(Sprite) || item == typeof(GameObject)) ? 3 : 1;
 		}

@@ -74,6 +74,8 @@ public class AdUnlockSceneManager : BaseSceneManager
 
 	public void AdsCallbackSuccess(ShowResult res)
 	{
+		// The ad is over: the music stopped before it plays again.
+		AudioManager.Instance.PlayBgm();
 		// Only a finished ad unlocks; skipped or failed results leave everything as it was.
 		if(res == ShowResult.Finished)
 		{

@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
@@ -10,8 +11,15 @@ public class AdUnlockTest : GameTest
 		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#10.ButtonAtion", "tap UnitUnlockButton.ButtonAction", "wait 1");
 		Assert.Equal("AdUnlockScene", Scene);
 
-		Run("tap AdUnlockSceneManager.BtnLookAd");
+		// The music stopped for the ad plays again once it is over, whatever its result.
+		Assert.Matches(@"\[sound\] stop (\S+)\n\[ad\] shown: Skipped\n\[sound\] play \1 ", Output("tap AdUnlockSceneManager.BtnLookAd"));
 		Assert.Equal("???", Text("BF_NAME"));
+		Assert.False(Global.Instance.GetRankingSD().CheckUnlock(UnitId.ID.GUNMAN));
+
+		// An ad's result comes only from the ad service.
+		Run("tap AdUnlockSceneManager.AdsCallbackSuccess Finished");
+		Assert.Single(Engine.Errors);
+		Engine.Errors.Clear();
 		Assert.False(Global.Instance.GetRankingSD().CheckUnlock(UnitId.ID.GUNMAN));
 
 		Advertisement.NextResult = ShowResult.Finished;

@@ -27,6 +27,30 @@ public class BattleTest : GameTest
 	}
 
 	[Fact]
+	public void LucifersUpwardPullInTheAirFiresTheLargeBallThatLandsAndBursts()
+	{
+		Global.Instance.GetRankingSD().UpdateArcadeBestScore(UnitId.ID.KNIGHT, 1);
+		Global.Instance.SaveRankingSD();
+		StartAtTitle();
+		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#18.ButtonAtion", "tap SelectSceneManager.GoBattle");
+		WaitForBout();
+		Assert.Equal(UnitId.ID.LUCIFER, Unit(0).GetParam().mUnitId);
+		Unit(1).SetCpuFlg(false);
+
+		Run("touch down 0 -100", "touch move 0 -150", "touch up 0 -150", "wait 0.2", "touch down 0 -100", "touch move 0 -50", "touch up 0 -50");
+		BulletDarkBallL ball = Find<BulletDarkBallL>();
+		Assert.True(ball.IsObjEnable());
+		bool burst = false;
+		for (int i = 0; i < 300 && ball.IsObjEnable(); i++) {
+			Program.Frame();
+			burst |= ball.SPRITE.sprite == ball.LIST_PIC[5];
+		}
+		Assert.True(burst);
+		Assert.False(ball.IsObjEnable());
+		NoErrors();
+	}
+
+	[Fact]
 	public void AKnockoutEndsTheBoutAndALossOffersContinue()
 	{
 		StartBout("BtnArcade");

@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public abstract class GameTest
 {
-	protected static readonly string SAVE_DIR = Path.Combine(Path.GetTempPath(), "slingfighter-tests-" + Environment.ProcessId);
+	protected static readonly string SAVE_DIR = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 
 	protected GameTest()
 	{
@@ -48,6 +48,20 @@ public abstract class GameTest
 		foreach (string line in lines) Program.Run(line);
 	}
 
+	/// <summary>What the commands print.</summary>
+	protected static string Output(params string[] lines)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try {
+			Run(lines);
+		} finally {
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
 	protected static T Find<T>(int index = 0) where T : Component
 	{
 		return (T)Program.Find(typeof(T), index);
@@ -64,6 +78,13 @@ public abstract class GameTest
 		Start();
 		Program.Wait(1);
 		Assert.Equal("TitleScene", Scene);
+	}
+
+	/// <summary>An arcade best of 1200, which shows ARCADE and ENDLESS on the title in place of GAME START.</summary>
+	protected static void SaveArcadeBestOf1200()
+	{
+		Global.Instance.GetRankingSD().InsertArcadeScore(UnitId.ID.KNIGHT, 1200);
+		Global.Instance.SaveRankingSD();
 	}
 
 	/// <summary>From the title, through the select screen, to a bout that has begun.</summary>

@@ -54,6 +54,7 @@ public class ModeTest : GameTest
 	[Fact]
 	public void EndlessCountsRoundsAndALossAfterRoundOneEndsTheRunWithAResult()
 	{
+		SaveArcadeBestOf1200();
 		StartBout("BtnEndless");
 		WinBoutAndWaitForNextRound(2);
 		Assert.Equal("1pt", Text("BF_SCORE_VALUE"));
@@ -75,6 +76,16 @@ public class ModeTest : GameTest
 		Assert.True(Find<WorldHud>(1) != null);
 		UnitId.ID first = Unit(0).GetParam().mUnitId, second = Unit(1).GetParam().mUnitId;
 		Assert.Equal(UnitId.ID.SWORDSMAN, first);
+
+		// 2P's pull on its half, the mirror of a 1P pull that hits, launches 2P at 1P.
+		Unit(1).SetPosX(Unit(0).GetPosX() + 0.3f);
+		float startX = Unit(1).GetPosX();
+		int life = Unit(0).GetLife();
+		Run("touch down 0 100", "touch move -50 100", "wait 0.1", "touch up -50 100");
+		Program.Wait(0.05f);
+		Assert.True(Unit(1).GetPosX() < startX);
+		for (int i = 0; i < 120 && Unit(0).GetLife() == life; i++) Program.Frame();
+		Assert.True(Unit(0).GetLife() < life);
 
 		KnockOut(0);
 		Program.Wait(4);

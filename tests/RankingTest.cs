@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine.SceneManagement;
@@ -49,30 +48,26 @@ public class RankingTest : GameTest
 	}
 
 	[Fact]
-	public void BothBoardsShareTheHashtagTextAndTheScreenshotPath()
+	public void BothBoardsShareTheSameTextWithTheScreenshotTheyTook()
 	{
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try {
-			OpenRanking(-1, UnitId.ID.ZERO, 0);
-			Run("tap RankingBoard.BtnTweet", "wait 0.5");
+		SaveArcadeBestOf1200();
+		OpenRanking(-1, UnitId.ID.ZERO, 0);
+		string output = Output("tap RankingBoard.BtnTweet", "wait 0.5");
 
-			Run("tap RankingSceneManager.BtnBack", "wait 1", "tap SelectSceneManager.BtnBack", "wait 1", "tap TitleSceneManager.BtnEndless", "wait 1.5", "tap SelectSceneManager.GoBattle");
-			WaitForBout();
-			Global.Instance.GetPlaySD().mRoundNum = 2;
-			KnockOut(0);
-			Program.Wait(4);
-			Run("tap ResultBoard.BtnTweet", "wait 0.5");
-		} finally {
-			Console.SetOut(console);
-		}
-		string shot = Path.Combine(SAVE_DIR, "slingfighter_ss.png");
-		string[] shares = output.ToString().Split('\n').Where(line => line.StartsWith("[share]")).ToArray();
+		Run("tap RankingSceneManager.BtnBack", "wait 1", "tap SelectSceneManager.BtnBack", "wait 1", "tap TitleSceneManager.BtnEndless", "wait 1.5", "tap SelectSceneManager.GoBattle");
+		WaitForBout();
+		Global.Instance.GetPlaySD().mRoundNum = 2;
+		KnockOut(0);
+		Program.Wait(4);
+		output += Output("tap ResultBoard.BtnTweet", "wait 0.5");
+
+		string[] lines = output.Split('\n');
+		string[] shots = lines.Where(line => line.StartsWith("[screenshot] ")).Select(line => line.Substring("[screenshot] ".Length)).ToArray();
+		string[][] shares = lines.Where(line => line.StartsWith("[share] ")).Select(line => line.Split(" | ")).ToArray();
 		Assert.Equal(2, shares.Length);
-		Assert.All(shares, line => Assert.StartsWith("[share] #SlingFighter ", line));
-		Assert.All(shares, line => Assert.EndsWith(" | " + SAVE_DIR + "/slingfighter_ss.png", line.TrimEnd()));
-		Assert.True(File.Exists(shot));
+		Assert.Equal(shares[0][0], shares[1][0]);
+		Assert.Equal(shots, shares.Select(share => share[2]));
+		Assert.True(File.Exists(shots[0]));
 		NoErrors();
 	}
 }

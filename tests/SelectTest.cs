@@ -14,6 +14,7 @@ public class SelectTest : GameTest
 		Assert.Equal("CATWOMAN", Text("BF_UNIT_NAME"));
 		Assert.Equal(" SCORE 950pt", Text("BF_SCORE"));
 		Assert.Equal("GUARD ^     SPEED ^^^^^", Text("BF_LINE_2"));
+		Assert.Null(Text("BF_CPU"));
 		NoErrors();
 	}
 
@@ -33,7 +34,10 @@ public class SelectTest : GameTest
 	public void InVsTheCpuSwitchMakesSecondPlayerTheComputer()
 	{
 		StartAtTitle();
-		Run("tap TitleSceneManager.BtnVs", "wait 1.5", "tap UnitSelectPanel#1.DoSwitchCpuFlg", "tap SelectSceneManager.GoBattle", "wait 1.5");
+		Run("tap TitleSceneManager.BtnVs", "wait 1.5");
+		Assert.Equal("1P", Find<UnitSelectPanel>(0).BF_CPU.GetComponent<UnityEngine.UI.Text>().text);
+		Assert.True(Find<UnitSelectPanel>(0).BF_CPU.gameObject.activeInHierarchy && Find<UnitSelectPanel>(1).BF_CPU.gameObject.activeInHierarchy);
+		Run("tap UnitSelectPanel#1.DoSwitchCpuFlg", "tap SelectSceneManager.GoBattle", "wait 1.5");
 
 		Assert.Equal("BattleScene", Scene);
 		Assert.False(Global.Instance.GetShareData().mUnit1CpuFlg);

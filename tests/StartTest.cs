@@ -47,17 +47,11 @@ public class StartTest : GameTest
 	public void TitleShowsArcadeAndEndlessOnlyFromAnArcadeScoreOf1200()
 	{
 		StartAtTitle();
-		TitleSceneManager title = Find<TitleSceneManager>();
-		Assert.True(title.BTN_GAMESTART.activeSelf);
-		Assert.False(title.BTN_ARCADE.activeSelf || title.BTN_ENDLESS.activeSelf);
+		Assert.Contains("  buttons: BTN_GAMESTART\n", Output("show"));
 
-		Global.Instance.GetRankingSD().InsertArcadeScore(UnitId.ID.KNIGHT, 1200);
-		Global.Instance.SaveRankingSD();
-		Restart();
+		SaveArcadeBestOf1200();
 		StartAtTitle();
-		title = Find<TitleSceneManager>();
-		Assert.False(title.BTN_GAMESTART.activeSelf);
-		Assert.True(title.BTN_ARCADE.activeSelf && title.BTN_ENDLESS.activeSelf);
+		Assert.Contains("  buttons: BTN_ARCADE BTN_ENDLESS\n", Output("show"));
 		NoErrors();
 	}
 
@@ -68,6 +62,7 @@ public class StartTest : GameTest
 	[InlineData("BtnGoOption", "OptionScene")]
 	public void EachTitleButtonLeadsToItsScene(string button, string scene)
 	{
+		SaveArcadeBestOf1200();
 		StartAtTitle();
 		Run("tap TitleSceneManager." + button, "wait 1");
 		Assert.Equal(scene, Scene);

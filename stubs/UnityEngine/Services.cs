@@ -37,7 +37,7 @@ namespace UnityEngine
 	{
 		/// <summary>The save folder: the setting SAVE_DIR, else a folder under the user's home.</summary>
 		public static string persistentDataPath = Environment.GetEnvironmentVariable("SAVE_DIR")
-			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".slingfighter");
+			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-save");
 
 		public static int targetFrameRate;
 
