@@ -35,7 +35,7 @@ public class SelectTest : GameTest
 	{
 		StartAtTitle();
 		Run("tap TitleSceneManager.BtnVs", "wait 1.5");
-		Assert.Equal("1P", Find<UnitSelectPanel>(0).BF_CPU.GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("1P", Text("BF_CPU"));
 		Assert.True(Find<UnitSelectPanel>(0).BF_CPU.gameObject.activeInHierarchy && Find<UnitSelectPanel>(1).BF_CPU.gameObject.activeInHierarchy);
 		Run("tap UnitSelectPanel#1.DoSwitchCpuFlg", "tap SelectSceneManager.GoBattle", "wait 1.5");
 
