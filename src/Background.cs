@@ -25,7 +25,7 @@ public class Background : MonoBehaviour
     public void ChangeField(FieldId.ID id)
     {
         // もし同じバトルフィールドだったら何もしない
-        if(mFieldId == id)
+        if(mActiveBackground != null && mFieldId == id)
         {
             // When the field is unchanged, this returns before reactivating or re-running BgInit.
             return;

@@ -182,6 +182,7 @@ public class BaseUnit : BaseObj
 
         mDamageWaitCount = 0;
         mFlashCount = 0.0f;
+        BODY_GROUP.SetActive(true);
 
         if (lifeRecovery) {
             mLife = GetParam().mMaxLife;

@@ -26,7 +26,7 @@ public class Global
 	// デバッグフラグ
 	//----------------------------------------
 	public bool IsDebug() { return mDebugFlg; }
-	public void SetDebugFlg(bool flg) { mDebugFlg = false; }
+	public void SetDebugFlg(bool flg) { mDebugFlg = flg; }
 	private bool mDebugFlg;
 	private const bool DEBUG_PRINT_FLG = false;
 

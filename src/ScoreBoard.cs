@@ -225,8 +225,7 @@ public class ScoreBoard : MonoBehaviour {
             } else {
                 BF_SCORE_VALUE.UpdateString("");
             }
-            // The numeric strings are placeholders that each case overwrites. The default case
-            // leaves them in place and its BF_ROUND text is replaced at the end.
+            // The numeric strings are placeholders that each case overwrites.
             string[] msg = new string[] {"1", "2", "3", "4", "5", "6"};
             switch (mCacheRoundNum) {
             case 1:
@@ -334,7 +333,7 @@ public class ScoreBoard : MonoBehaviour {
                 break;
 
             default:
-                BF_ROUND.UpdateString("ﾚﾝｼｭｳ ｵｼﾏｲ");
+                msg = new string[] {"ﾚﾝｼｭｳ ｵｼﾏｲ", "", "", "", "", ""};
                 break;
             }
 

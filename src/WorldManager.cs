@@ -147,6 +147,7 @@ public class WorldManager : MonoBehaviour {
 				SetHudUnitId(true, unit.GetParam().mUnitId);
 				LIST_UNIT[1].DoUnitRemove();
 				LIST_UNIT.RemoveAt(1);
+				GetUnit(1).Set2pColorFlg(unit.GetParam().mUnitId == GetUnit(1).GetParam().mUnitId);
 			}
 			if (mRandomFlg2p) {
 				BaseUnit unit = CreateUnit(Global.Instance.GetShareData().GetPlayableRandomUnit(GetUnit(1).GetParam().mUnitId));

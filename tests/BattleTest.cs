@@ -66,13 +66,16 @@ public class BattleTest : GameTest
 	public void ContinueInArcadeCountsAContinueAndRestartsTheBout()
 	{
 		StartBout("BtnArcade");
+		// The computer, hit as it lands the last blow, is still blinking when the player continues.
+		Unit(1).AddDamage(10, false, EffectId.ID.ZERO, SoundId.ID.SE_ZERO);
 		KnockOut(0);
-		Program.Wait(4);
+		for (int i = 0; i < 600 && (Text("BF_CONTINUE") == null || Unit(1).BODY_GROUP.activeSelf); i++) Program.Frame();
 		Run("tap ContinueBoard.BtnContinue");
 		Assert.Null(Text("BF_RESULT"));
 		WaitForBout();
 		Assert.Equal(1, Global.Instance.GetPlaySD().GetScoreDetailValue(ScoreDetailId.ID.CONTINUE));
 		Assert.Equal(Unit(0).GetParam().mMaxLife, Unit(0).GetLife());
+		Assert.True(Unit(1).BODY_GROUP.activeSelf);
 		NoErrors();
 	}
 
