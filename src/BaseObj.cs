@@ -57,7 +57,7 @@ public class BaseObj : MonoBehaviour
         {
 			// Gravity is 4 units/s² times the ratio. For example, a jump of 0.5 at ratio 1 peaks
 			// after 0.125 s.
-			mJumpMoveY -= 4 * SubGetGravityRatio() * deltaTime;
+			mJumpMoveY -= GameConst.GRAVITY * SubGetGravityRatio() * deltaTime;
             // The clamp at 0 makes the exact equality check below hit on landing. jumpMoveY at
             // touchdown is passed on.
             AddPosY(mJumpMoveY * deltaTime, true);
@@ -181,13 +181,13 @@ public class BaseObj : MonoBehaviour
         if (limitStop)
         {
             // Unless the subclass allows going outside, X is kept within plus or minus 0.75.
-            if (pos.x < -0.75f)
+            if (pos.x < GameConst.FIELD_LEFT_X)
             {
-                pos.x = -0.75f;
+                pos.x = GameConst.FIELD_LEFT_X;
             }
-            else if (pos.x > 0.75f)
+            else if (pos.x > GameConst.FIELD_RIGHT_X)
             {
-                pos.x = 0.75f;
+                pos.x = GameConst.FIELD_RIGHT_X;
             }
         }
         BODY_GROUP.transform.localPosition = pos;

@@ -255,7 +255,7 @@ public class BaseUnit : BaseObj
     /// </summary>
     public void InputMove(float deg, float power)
     {
-        if (power < 0.1f) {
+        if (power < GameConst.SLING_POWER_THRESHOLD) {
             ChangePic(POSE_IDX_STAND);
             return;
         }
@@ -296,7 +296,7 @@ public class BaseUnit : BaseObj
         SlingDirectionId.ID dir = CalcSlingDirection(deg);
 
         // A weak release cancels the charge without cutting short an attack already in progress.
-        if (power < 0.1f) {
+        if (power < GameConst.SLING_POWER_THRESHOLD) {
             if (!IsAttacking()) {
                 ChangePic(POSE_IDX_STAND);
                 mState = STATE.STAND;

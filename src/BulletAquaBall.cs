@@ -77,7 +77,7 @@ public class BulletAquaBall : BaseBullet
         }
 
         // Disabled when out of the play area: x beyond ±1, y below 0 or above 1.25.
-        if (GetPosX() < -1.0f || 1.0f < GetPosX() || GetPosY() < 0.0f || 1.25f < GetPosY()) {
+        if (GetPosX() < GameConst.BULLET_FIELD_LEFT_X || GameConst.BULLET_FIELD_RIGHT_X < GetPosX() || GetPosY() < 0.0f || GameConst.BULLET_FIELD_TOP_Y < GetPosY()) {
             SetObjEnable(false);
         }
     }

@@ -73,8 +73,8 @@ public class BulletShockWave : BaseBullet {
 
 
     //場外判定
-    if( GetPosX () < -1.0f || 1.0f < GetPosX () ||
-        GetPosY () < 0f || 1.25f < GetPosY () ) {
+    if( GetPosX () < GameConst.BULLET_FIELD_LEFT_X || GameConst.BULLET_FIELD_RIGHT_X < GetPosX () ||
+        GetPosY () < 0f || GameConst.BULLET_FIELD_TOP_Y < GetPosY () ) {
       SetObjEnable (false);
     }
   }

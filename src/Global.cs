@@ -33,7 +33,7 @@ public class Global
 	//----------------------------------------
 	// 言語判定(英語ならtrue)
 	//----------------------------------------
-	public bool IsEnglish() { return mEnglishFlg || false; }
+	public bool IsEnglish() { return mEnglishFlg || GameConst.FORCE_ENGLISH; }
 	public void SetEnglishFlg(bool flg) { mEnglishFlg = flg; }
 	private bool mEnglishFlg;
 
@@ -167,8 +167,8 @@ public class Global
 		// フィールド初期化
 		//----------------------------------------
 		{
-			mBackgroundColor = MyColorUtil.CreateColor(1050050050);
-			mFontColor = MyColorUtil.CreateColor(1255255255);
+			mBackgroundColor = MyColorUtil.CreateColor(GameConst.DEFAULT_BACKGROUND_COLOR_VALUE);
+			mFontColor = MyColorUtil.CreateColor(GameConst.DEFAULT_FONT_COLOR_VALUE);
 
 			mShareData = new ShareData();
 

@@ -54,9 +54,9 @@ public class PlaySaveData
 	{
 		int current = GetScoreDetailValue(id);
 		int value = current + addValue;
-		if (value > 999)
+		if (value > GameConst.MAX_SCORE_VALUE)
 		{
-			value = 999;
+			value = GameConst.MAX_SCORE_VALUE;
 		}
 		UpdateScoreDetailValue(id, value);
 	}

@@ -116,7 +116,7 @@ public class PowerRing : MonoBehaviour
     {
         // Below 0.1 power the ring is hidden, which also hides it on start and end, where power is
         // 0.
-        if (power < 0.1f)
+        if (power < GameConst.SLING_POWER_THRESHOLD)
         {
             GROUP.SetActive(false);
             return;

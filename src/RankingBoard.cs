@@ -54,7 +54,7 @@ public class RankingBoard : MonoBehaviour {
 		BF_TITLE.UpdateString(bIsEnglish ? "- ARCADE RANKING -" : "- ｱｰｹｰﾄﾞ ﾗﾝｷﾝｸﾞ -");
 
 		// 生成
-		for(int i=0; i<9; ++i) {
+		for(int i=0; i<GameConst.MAX_RANKING_SAVE_NUM; ++i) {
 			RankingLineBoard lineBoard = this.CreateRankLine();
 
 			// Rows step down 17 units each, so row 0 sits at y 0 and row 8 at y -136.
@@ -108,7 +108,7 @@ public class RankingBoard : MonoBehaviour {
 		BF_TITLE.UpdateString(bIsEnglish ? "- ENDLESS RANKING -" : "- ｴﾝﾄﾞﾚｽ ﾗﾝｷﾝｸﾞ -");
 
 		// 生成
-		for(int i=0; i<9; ++i) {
+		for(int i=0; i<GameConst.MAX_RANKING_SAVE_NUM; ++i) {
 			RankingLineBoard lineBoard = this.CreateRankLine();
 
 			MyGameobjectUtil.SetLocalPositionXY(lineBoard.gameObject, 0.0f, -(i * 17));
@@ -169,9 +169,9 @@ public class RankingBoard : MonoBehaviour {
 		ScreenCapture.CaptureScreenshot(fileName);
 
 		// 待機
-		for(int i=0; i<6 * 30; ++i) {
+		for(int i=0; i<GameConst.SS_WAIT_COUNT; ++i) {
 			// The first 5 frames are always waited out, then the file is polled each frame for up
-			// to 6 * 30 = 180 frames in all. If it never appears, sharing still goes ahead with
+			// to SS_WAIT_COUNT frames in all. If it never appears, sharing still goes ahead with
 			// the same path.
 			if(i < 5) {
 				yield return null;

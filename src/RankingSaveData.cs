@@ -42,7 +42,7 @@ public class RankingSaveData
 		}
 		CheckArcadeArray();
 		int index = -1;
-		for (int i = 0; i < 9; i++)
+		for (int i = 0; i < GameConst.MAX_RANKING_SAVE_NUM; i++)
 		{
 			int current = GetArcadeScore(i);
 			if (score >= current)
@@ -57,7 +57,7 @@ public class RankingSaveData
 		if (index >= 0)
 		{
 			// 下位ランクのデータ移行（９位のデータは削除される）
-			for (int i = 8; i > index; i--)
+			for (int i = GameConst.MAX_RANKING_SAVE_NUM - 1; i > index; i--)
 			{
 				mArcadeUnitAndScore[i] = mArcadeUnitAndScore[i - 1];
 				mArcadeName[i] = mArcadeName[i - 1];
@@ -117,7 +117,7 @@ public class RankingSaveData
 	/// </summary>
 	private void CheckArcadeArray()
 	{
-		var length = 9;
+		var length = GameConst.MAX_RANKING_SAVE_NUM;
 		if (mArcadeUnitAndScore == null)
 		{
 			mArcadeUnitAndScore = new int[length];
@@ -176,7 +176,7 @@ public class RankingSaveData
 		}
 		CheckEndlessArray();
 		int index = -1;
-		for (int i = 0; i < 9; i++)
+		for (int i = 0; i < GameConst.MAX_RANKING_SAVE_NUM; i++)
 		{
 			int current = GetEndlessScore(i);
 			if (score >= current)
@@ -191,7 +191,7 @@ public class RankingSaveData
 		if (index >= 0)
 		{
 			// 下位ランクのデータ移行（９位のデータは削除される）
-			for (int i = 8; i > index; i--)
+			for (int i = GameConst.MAX_RANKING_SAVE_NUM - 1; i > index; i--)
 			{
 				mEndlessUnitAndScore[i] = mEndlessUnitAndScore[i - 1];
 				mEndlessName[i] = mEndlessName[i - 1];
@@ -251,7 +251,7 @@ public class RankingSaveData
 	/// </summary>
 	private void CheckEndlessArray()
 	{
-		var length = 9;
+		var length = GameConst.MAX_RANKING_SAVE_NUM;
 		if (mEndlessUnitAndScore == null)
 		{
 			mEndlessUnitAndScore = new int[length];

@@ -62,9 +62,9 @@ public class ResultBoard : MonoBehaviour
         string filePath = Application.persistentDataPath + "/" + fileName;
 
         ScreenCapture.CaptureScreenshot(fileName);
-        // The screenshot is written at the end of a frame, so the file is waited for up to 180
-        // frames, and at least 5 frames so an older file from a previous share is not sent.
-        for (int i = 0; i < 180; i++)
+        // The screenshot is written at the end of a frame, so the file is waited for up to
+        // SS_WAIT_COUNT frames, and at least 5 frames so an older file from a previous share is not sent.
+        for (int i = 0; i < GameConst.SS_WAIT_COUNT; i++)
         {
             if ((5 <= i) && File.Exists(filePath))
             {

@@ -45,10 +45,10 @@ public class TitleSceneManager : BaseSceneManager {
 		CURTAIN.OpenCurtain();
 
 		// バージョン表記
-		BF_VERSION.UpdateString("VER 1.0.0");
+		BF_VERSION.UpdateString(GameConst.VERSION_CODE);
 
 		// ゲーム開始ボタン
-		bool		btnFlg				= ( Global.Instance.IsDebug() || Global.Instance.GetRankingSD().GetArcadeScore( 0 ) >= 1200 );
+		bool		btnFlg				= ( Global.Instance.IsDebug() || Global.Instance.GetRankingSD().GetArcadeScore( 0 ) >= GameConst.ENDLESS_UNLOCK_THRESHOLD );
 		BTN_GAMESTART.SetActive( !btnFlg );
 		BTN_ARCADE.SetActive( btnFlg );
 		BTN_ENDLESS.SetActive( btnFlg );
