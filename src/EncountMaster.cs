@@ -68,10 +68,10 @@ public class EncountMaster {
 	//----------------------------------------
 	public static UnitId.ID GetRandomUnit(UnitId.ID myUnit, int seed) {
 		for(int cnt = 0; cnt < 5; ++cnt) {
-			// Builds an ID by casting a number from the 3 to 22 range. This depends on the enum
+			// Builds an ID by casting a number from the KNIGHT to NUM range. This depends on the enum
 			// values of playable units sitting in that span, so values 0 to 2 (ZERO, DOLL, RANDOM)
 			// are skipped.
-			UnitId.ID rival = (UnitId.ID)RandomManager.Instance.GetIntRandBySeed(3, 22, seed + cnt);
+			UnitId.ID rival = (UnitId.ID)RandomManager.Instance.GetIntRandBySeed((int)UnitId.ID.KNIGHT, (int)UnitId.ID.NUM, seed + cnt);
 			if(rival != myUnit) {
 				return rival;
 			}

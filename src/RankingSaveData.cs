@@ -329,7 +329,7 @@ public class RankingSaveData
 	/// </summary>
 	private void CheckArcadeBestArray()
 	{
-		var length = 22;
+		var length = (int)UnitId.ID.NUM;
 		if (mArcadeBestScore == null)
 		{
 			mArcadeBestScore = new int[length];
@@ -385,7 +385,7 @@ public class RankingSaveData
 	/// </summary>
 	private void CheckEndlessBestArray()
 	{
-		var length = 22;
+		var length = (int)UnitId.ID.NUM;
 		if (mEndlessBestScore == null)
 		{
 			mEndlessBestScore = new int[length];
@@ -415,7 +415,7 @@ public class RankingSaveData
 	public bool CheckUnlock(UnitId.ID id)
 	{
 		UnitId.ID tmpId = UnitLockMaster.GetKeyUnit(id);
-		if ( tmpId == 0 )
+		if ( tmpId == UnitId.ID.ZERO )
 		{
 			// 基本ユニットはそのまま表示
 			return true;

@@ -360,7 +360,7 @@ public class ScoreBoard : MonoBehaviour {
 
         bool totalFlg = false;
         // Assumes ScoreDetailId values 0 to 4 are the five detail rows handled by SetScoreLabel.
-        for (int i = 0; i < 5; ++i) {
+        for (int i = 0; i < (int)ScoreDetailId.ID.NUM; ++i) {
             ScoreDetailId.ID id = (ScoreDetailId.ID)i;
             if (UpdateCacheScore(id, Global.Instance.GetPlaySD().GetScoreDetailValue(id))) {
                 totalFlg = true;

@@ -78,7 +78,7 @@ public class ShareData
 		{
 			// 初めて使う時にリストを編集しておく
 			mPlayableUnitList = new List<UnitId.ID>();
-			for (int i = 3; i < 22; i++)
+			for (int i = (int)UnitId.ID.KNIGHT; i < (int)UnitId.ID.NUM; i++)
 			{
 				// ３番目が最初のユニット（初期設定ユニット以外はロック解除条件がある）
 				UnitId.ID id = (UnitId.ID)i;

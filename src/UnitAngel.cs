@@ -51,7 +51,7 @@ private const int PIC_IDX_ATK_B = 14;
   override protected int SubGetNowBodyPower () {
     int index = GetPicIndex();
     switch(index){
-      case 3:
+      case POSE_IDX_DAMAGE:
       return 0;
     }
     return GetParam ().mAttackPower;

@@ -141,7 +141,7 @@ public class UnitDeath : BaseUnit {
   /// </summary>
   protected override int SubGetNowBodyPower () {
     switch (GetPicIndex()) {
-    case 3: // ダウン中.
+    case POSE_IDX_DAMAGE: // ダウン中.
       return 0;
     case PIC_IDX_ATK_R2:
       return (int)(GetParam().mAttackPower * 1.5f);

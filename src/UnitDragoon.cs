@@ -36,7 +36,7 @@ public class UnitDragoon : BaseUnit {
 
   protected override int SubGetNowBodyPower () {
     switch (GetPicIndex()) {
-    case 3: // ダウン中.
+    case POSE_IDX_DAMAGE: // ダウン中.
       return 0;
     case PIC_IDX_ATK_B:
       // The down attack deals 1.8x only while falling (negative vertical speed); for example, 10

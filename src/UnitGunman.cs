@@ -83,7 +83,7 @@ public class UnitGunman : BaseUnit {
 
   protected override int SubGetNowBodyPower () {
     switch (GetPicIndex()) {
-    case 3:
+    case POSE_IDX_DAMAGE:
       return 0;
     default:
       return GetParam().mAttackPower;

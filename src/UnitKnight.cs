@@ -103,8 +103,8 @@ public class UnitKnight : BaseUnit
     {
         switch (GetPicIndex())
         {
-            // Frame 3 deals no body damage.
-            case 3: return 0;
+            // The damage pose deals no body damage.
+            case POSE_IDX_DAMAGE: return 0;
             // The airborne downward strike hits 1.4 times harder, truncated toward zero: attack
             // power 10 gives 14, and 7 gives 9.
             case PIC_IDX_ATK_JB: return (int)(1.4f * GetParam().mAttackPower);

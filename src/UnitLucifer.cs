@@ -143,7 +143,7 @@ public class UnitLucifer : BaseUnit
     {
         switch (GetPicIndex())
         {
-            case 3: return 0;
+            case POSE_IDX_DAMAGE: return 0;
         }
 
         return GetParam().mAttackPower;

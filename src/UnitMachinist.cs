@@ -178,7 +178,7 @@ public class UnitMachinist : BaseUnit
     {
         switch (GetPicIndex())
         {
-            case 3: return 0;
+            case POSE_IDX_DAMAGE: return 0;
         }
 
         return GetParam().mAttackPower;

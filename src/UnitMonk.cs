@@ -101,7 +101,7 @@ public class UnitMonk : BaseUnit
     {
         switch (GetPicIndex())
         {
-            case 3: return 0;
+            case POSE_IDX_DAMAGE: return 0;
         }
 
         return GetParam().mAttackPower;

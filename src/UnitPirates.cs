@@ -93,11 +93,11 @@ public class UnitPirates : BaseUnit
 
     protected override int SubGetNowBodyPower()
     {
-        // Picture 3 deals no body damage; every other picture uses the full attack power from the
+        // The damage pose deals no body damage; every other picture uses the full attack power from the
         // unit parameters.
         switch (GetPicIndex())
         {
-            case 3 :
+            case POSE_IDX_DAMAGE :
                 return 0;
         }
         return GetParam().mAttackPower;

@@ -49,7 +49,7 @@ public class UnitPrincess : BaseUnit
     {
         switch (GetPicIndex())
         {
-            case 3 :
+            case POSE_IDX_DAMAGE :
                 return 0;
         }
         return GetParam().mAttackPower;

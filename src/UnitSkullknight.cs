@@ -50,7 +50,7 @@ public class UnitSkullknight : BaseUnit
     {
         switch (GetPicIndex())
         {
-            case 3 :
+            case POSE_IDX_DAMAGE :
                 return 0;
             case PIC_IDX_ATK_BR :
                 return (int)(0.8f * GetParam().mAttackPower);

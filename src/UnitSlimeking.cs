@@ -65,7 +65,7 @@ public class UnitSlimeking : BaseUnit
     {
         switch (GetPicIndex())
         {
-            case 3 :
+            case POSE_IDX_DAMAGE :
                 return 0;
         }
         return GetParam().mAttackPower;

@@ -111,8 +111,8 @@ public class UnitSwordsman : BaseUnit
     protected override int SubGetNowBodyPower()
     {
         int picIndex = GetPicIndex();
-        // Picture 3 deals no body damage; every other picture deals the full mAttackPower.
-        if(picIndex == 3)
+        // The damage pose deals no body damage; every other picture deals the full mAttackPower.
+        if(picIndex == POSE_IDX_DAMAGE)
         {
             return 0;
         }

@@ -48,8 +48,8 @@ public class UnitWarrior : BaseUnit
     protected override int SubGetNowBodyPower()
     {
         int picIndex = GetPicIndex();
-        // Picture 3 deals no body damage, the same rule the swordsman uses.
-        if(picIndex == 3)
+        // The damage pose deals no body damage, the same rule the swordsman uses.
+        if(picIndex == POSE_IDX_DAMAGE)
         {
             return 0;
         }
