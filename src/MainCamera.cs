@@ -92,7 +92,7 @@ public class MainCamera : MonoBehaviour
         }
         else if(posRatioX < 0.35f)
         {
-            posRatioX = (posRatioX - 0.2f) / ZOOM_RATIO_RATIO * 0.5f;
+            posRatioX = (posRatioX - 0.2f) / 0.15f * 0.5f;
         }
         else if(posRatioX > 0.8f)
         {
@@ -100,7 +100,7 @@ public class MainCamera : MonoBehaviour
         }
         else if(posRatioX > 0.65f)
         {
-            posRatioX = 0.5f + (posRatioX - 0.65f) / ZOOM_RATIO_RATIO * 0.5f;
+            posRatioX = 0.5f + (posRatioX - 0.65f) / 0.15f * 0.5f;
         }
         else
         {

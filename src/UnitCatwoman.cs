@@ -30,8 +30,7 @@ public class UnitCatwoman : BaseUnit {
 	/// </summary>
 	/// <returns>重力の割合</returns>
 	protected override float SubGetGravityRatio() {
-		// Gravity ratio reuses JUMP_POWER, so changing one changes both.
-		return JUMP_POWER;
+		return 1.8f;
 	}
 
 	/// <summary>

@@ -108,9 +108,8 @@ public class UnitDeath : BaseUnit {
       }
       break;
     case PIC_IDX_ATK_R1:
-      // JUMP_POWER (0.8) is reused here as a speed threshold: the dash slash moves to R2 once
-      // horizontal speed falls below 0.8, then to R3 below 0.4.
-      if (Mathf.Abs(GetWalkMoveX()) < JUMP_POWER) {
+      // The dash slash moves to R2 once horizontal speed falls below 0.8, then to R3 below 0.4.
+      if (Mathf.Abs(GetWalkMoveX()) < 0.8f) {
         ChangePic(PIC_IDX_ATK_R2);
       }
       break;
@@ -275,8 +274,7 @@ public class UnitDeath : BaseUnit {
           deg = RandomManager.Instance.GetFloatRand (-180.0f, 180.0f);
         }
       }
-      // The charge time is random between SLASH_INTERVAL (0.1) and 0.2 seconds.
-      ChargeStart(RandomManager.Instance.GetFloatRand (SLASH_INTERVAL, 0.2f), deg, power);
+      ChargeStart(RandomManager.Instance.GetFloatRand (0.1f, 0.2f), deg, power);
     }
     SetCpuWaitTime (RandomManager.Instance.GetFloatRand (0.4f, 0.6f));
   }

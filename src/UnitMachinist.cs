@@ -248,9 +248,7 @@ public class UnitMachinist : BaseUnit
                 // 0.1 for each bonus jump already used since the last landing.
                 if (!DoUnitJump(powerY * JUMP_POWER))
                 {
-                    // FIRE_PIC_INTERVAL (0.1) is also the per-bonus decrement here; changing the
-                    // animation interval changes this jump as well.
-                    DoJump(powerY * JUMP_POWER * 0.2f - FIRE_PIC_INTERVAL * mBonusJumpNum);
+                    DoJump(powerY * JUMP_POWER * 0.2f - 0.1f * mBonusJumpNum);
                     mBonusJumpNum++;
                 }
                 DoWalk(powerX * 0.5f);
@@ -332,7 +330,7 @@ public class UnitMachinist : BaseUnit
                 // jump used.
                 if (!DoUnitJump(1.6f))
                 {
-                    DoJump(1.0f - FIRE_PIC_INTERVAL * mBonusJumpNum);
+                    DoJump(1.0f - 0.1f * mBonusJumpNum);
                     mBonusJumpNum++;
                 }
 
@@ -410,12 +408,11 @@ public class UnitMachinist : BaseUnit
         {
             float dist = GetEnemyDistance(enemy);
 
-            // FIRE_PIC_INTERVAL (0.1) is reused as the close-range distance and as the charge
-            // time; the escape aims right when left of centre and left otherwise.
-            if (dist <= FIRE_PIC_INTERVAL)
+            // The escape aims right when left of centre and left otherwise.
+            if (dist <= 0.1f)
             {
                 // 至近距離
-                ChargeStart(FIRE_PIC_INTERVAL, GetPosX() < 0 ? 0 : 180, RandomManager.Instance.GetFloatRand(0.4f, 1.0f));
+                ChargeStart(0.1f, GetPosX() < 0 ? 0 : 180, RandomManager.Instance.GetFloatRand(0.4f, 1.0f));
             }
             else if (dist > 0.6f)
             {

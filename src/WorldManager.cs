@@ -772,7 +772,7 @@ public class WorldManager : MonoBehaviour {
 
 		// The seed depends on the round, so each round draws its own enemy, and repeating a round
 		// draws the same one again.
-		int randomSeed = (round * MAX_LIFE_BONUS_VALUE) + Global.Instance.GetPlaySD().mRandomSeed;
+		int randomSeed = (round * 100) + Global.Instance.GetPlaySD().mRandomSeed;
 		UnitId.ID ret;
 		if (isArcade) {
 			if (EncountMaster.IsBossRound(round)) {
