@@ -397,7 +397,7 @@ public class BaseUnit : BaseObj
         // Knocked back away from the attacker's facing.
         DoBlow(!attackerLeftFlg);
 
-        MY_EFFECT.PlayerEffect(effect, ColorId.ID.ZERO, true);
+        MY_EFFECT.PlayEffect(effect, ColorId.ID.ZERO, true);
 
         if (sound != SoundId.ID.SE_ZERO) {
             AudioManager.Instance.PlayOneShotSe(sound);
@@ -415,7 +415,7 @@ public class BaseUnit : BaseObj
     public void AddCoin(int value)
     {
         AudioManager.Instance.PlayOneShotSe(SoundId.ID.SE_COIN);
-        MY_EFFECT.PlayerEffect(EffectId.ID.PUNCH, ColorId.ID.ZERO, true);
+        MY_EFFECT.PlayEffect(EffectId.ID.PUNCH, ColorId.ID.ZERO, true);
         Global.Instance.GetPlaySD().AddScoreDetailValue(ScoreDetailId.ID.COIN, value);
     }
 

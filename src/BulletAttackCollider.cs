@@ -22,10 +22,10 @@ public class BulletAttackCollider : MonoBehaviour {
                     Transform transParent2 = transParent1.parent;
                     if (transParent2 != null)
                     {
-                        BaseBullet user = transParent2.gameObject.GetComponent<BaseBullet>();
-                        if (user != null)
+                        BaseBullet bullet = transParent2.gameObject.GetComponent<BaseBullet>();
+                        if (bullet != null)
                         {
-                            mBullet = user;
+                            mBullet = bullet;
                         }
                     }
                 }
@@ -48,23 +48,23 @@ public class BulletAttackCollider : MonoBehaviour {
             Transform transTargetParent1 = transTargetParent0.parent;
             if (transTargetParent1 != null)
             {
-                BaseUnit user = transTargetParent1.gameObject.GetComponent<BaseUnit>();
+                BaseUnit target = transTargetParent1.gameObject.GetComponent<BaseUnit>();
                 // A bullet never hits the unit that fired it.
-                if ((user != null) && (mBullet.GetUser() != user)) // 自身以外に当たった
+                if ((target != null) && (mBullet.GetUser() != target)) // 自身以外に当たった
                 {
                     // お金だったらお金をあげる
                     if(mBullet.IsMoney())
                     {
                         // Money bullets give coins instead of damage, even to units that are
                         // invincible.
-                        user.AddCoin(mBullet.GetDamagePower());
+                        target.AddCoin(mBullet.GetDamagePower());
                         mBullet.DoHitReaction(); // 当たったので弾のリアクション
                     }
-                    else if(!user.IsMuteki()) // 当たる側が無敵状態じゃなくて
+                    else if(!target.IsMuteki()) // 当たる側が無敵状態じゃなくて
                     {
                         // The combo is credited to the shooter before the target takes damage.
                         mBullet.GetUser().AddCombo();
-                        user.AddDamage(mBullet.GetDamagePower(), mBullet.IsLeft(), mBullet.GetDamageEffect(), mBullet.GetDamageSound());
+                        target.AddDamage(mBullet.GetDamagePower(), mBullet.IsLeft(), mBullet.GetDamageEffect(), mBullet.GetDamageSound());
                         mBullet.DoHitReaction(); // 当たったので弾のリアクション
                     }
                 }

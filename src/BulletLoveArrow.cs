@@ -80,9 +80,9 @@ public class BulletLoveArrow : BaseBullet {
     } else {
       // Flight branch: the sprite is tilted to the current velocity. Abs on X keeps the angle in
       // the right-facing range, and the left flip mirrors it.
-      float a = Mathf.Atan2( GetJumpMoveY () , Mathf.Abs( GetWalkMoveX () ));
+      float rad = Mathf.Atan2( GetJumpMoveY () , Mathf.Abs( GetWalkMoveX () ));
       MyGameobjectUtil.SetLocalEulerZ (SPRITE_ARROW.gameObject ,
-                                       a*Mathf.Rad2Deg);
+                                       rad*Mathf.Rad2Deg);
     }
     //場外判定
     if( GetPosX () < GameConst.BULLET_FIELD_LEFT_X || GameConst.BULLET_FIELD_RIGHT_X < GetPosX () ||
@@ -115,15 +115,15 @@ public class BulletLoveArrow : BaseBullet {
     mExplosionCount = 0f;
     
 
-    float a = Mathf.Atan2 (powerY, Mathf.Abs (powerX));
-    float c = Mathf.Sqrt (powerX * powerX + powerY * powerY);
-    // Example: power (0.3, 0.4) gives c = 0.5, so speed = 0.5 * 1.5 + 0.5 = 1.25, split into walk
+    float rad = Mathf.Atan2 (powerY, Mathf.Abs (powerX));
+    float rawSpeed = Mathf.Sqrt (powerX * powerX + powerY * powerY);
+    // Example: power (0.3, 0.4) gives rawSpeed = 0.5, so speed = 0.5 * 1.5 + 0.5 = 1.25, split into walk
     // ±0.75 and jump 1.0.
-    float speed = c * FLY_SPEED_RATIO + FLY_SPEED_OFFSET;
+    float speed = rawSpeed * FLY_SPEED_RATIO + FLY_SPEED_OFFSET;
 
-    MyGameobjectUtil.SetLocalEulerZ (SPRITE_ARROW.gameObject , a*Mathf.Rad2Deg);
-    DoWalk (Mathf.Cos (a) * speed * (IsLeft () ? -1 : 1));
-    DoJump (Mathf.Sin (a) * speed);
+    MyGameobjectUtil.SetLocalEulerZ (SPRITE_ARROW.gameObject , rad*Mathf.Rad2Deg);
+    DoWalk (Mathf.Cos (rad) * speed * (IsLeft () ? -1 : 1));
+    DoJump (Mathf.Sin (rad) * speed);
   }
   //===
 

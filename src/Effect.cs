@@ -20,7 +20,7 @@ public class Effect : MonoBehaviour {
 
   //===
 
-  public void PlayerEffect (EffectId.ID id, ColorId.ID color, bool leftFlg) {
+  public void PlayEffect (EffectId.ID id, ColorId.ID color, bool leftFlg) {
     gameObject.SetActive (true);
 
     mEffectId = id;

@@ -70,10 +70,10 @@ public class FirstPlaySceneManager : MonoBehaviour
 		{
 			IMG_UNIT.sprite = SP_PIC_CHARGE;
 			IMG_HAND.sprite = SP_PIC_GUU;
-			int reverseFlg = Global.Instance.GetShareData().mReverseInput1P ? 1 : -1;
+			int reverseSign = Global.Instance.GetShareData().mReverseInput1P ? 1 : -1;
 			// The hand slides from 10 to 50 units toward the pull side; its sign follows the
 			// reverse-input setting.
-			MyGameobjectUtil.SetLocalPositionX(IMG_HAND.gameObject, (10f + 40f * (sclR * 2f)) * reverseFlg);
+			MyGameobjectUtil.SetLocalPositionX(IMG_HAND.gameObject, (10f + 40f * (sclR * 2f)) * reverseSign);
 			sclR *= 2f;
 		}
 		else

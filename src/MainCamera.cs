@@ -38,7 +38,7 @@ public class MainCamera : MonoBehaviour
     // 初期化/////////////////////////////////////////////
     void Awake()
     {
-        resetAspet();
+        resetAspect();
         SetZoomRatio(1.0f);
     }
 
@@ -143,7 +143,7 @@ public class MainCamera : MonoBehaviour
     // アスペクト比設定処理
 
     // アスペクト比を再計算する
-    void resetAspet()
+    void resetAspect()
     {
         if (mCamera == null)
         {

@@ -12,7 +12,7 @@ public class RankingLineBoard : MonoBehaviour
     private const float FLASH_DIFF_OPACITY = FLASH_MAX_OPACITY - FLASH_MIN_OPACITY;
 
     public Image IMG_BACK;
-    public BitmapFont BF_LNE;
+    public BitmapFont BF_LINE;
     public Image IMG_UNIT;
 
     private bool mFlashFlg = false;
@@ -47,7 +47,7 @@ public class RankingLineBoard : MonoBehaviour
         string rankText = (rank > 0) ? "" + rank : "-";
         // Name is left padded to 6 characters and score right aligned to 4, keeping columns
         // straight in the bitmap font.
-        BF_LNE.UpdateString(string.Format("{0}. {1,-6} {2,4}pt", rankText, name, score));
+        BF_LINE.UpdateString(string.Format("{0}. {1,-6} {2,4}pt", rankText, name, score));
 
         Sprite[] unitFaceSprites = Resources.LoadAll<Sprite>("Sprites/unit_face");
         IMG_UNIT.sprite = unitFaceSprites[param.mFaceIndex];

@@ -117,12 +117,12 @@ public class SelectInfoPanel : MonoBehaviour {
 
         switch (Global.Instance.GetShareData().mGameMode) {
         case GameModeId.ID.ARCADE:
-            int blSc = Global.Instance.GetRankingSD().GetArcadeBestScore(id);
+            int bestScore = Global.Instance.GetRankingSD().GetArcadeBestScore(id);
             // Stored arcade best scores of 1 or less are shown as 0.
-            if (blSc <= 1) {
-                blSc = 0;
+            if (bestScore <= 1) {
+                bestScore = 0;
             }
-            BF_SCORE.UpdateString((isEng ? " SCORE " : " ﾍﾞｽﾄｽｺｱ ") + blSc + "pt");
+            BF_SCORE.UpdateString((isEng ? " SCORE " : " ﾍﾞｽﾄｽｺｱ ") + bestScore + "pt");
             break;
         case GameModeId.ID.ENDLESS:
             BF_SCORE.UpdateString((isEng ? " SCORE " : " ﾍﾞｽﾄｽｺｱ ") + Global.Instance.GetRankingSD().GetEndlessBestScore(id) + "pt");

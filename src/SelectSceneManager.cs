@@ -12,7 +12,7 @@ public class SelectSceneManager : BaseSceneManager {
 	public UnitSelectPanel		UNIT_SELECT_PANEL_1;	// 機体選択パネル１P
 	public UnitSelectPanel		UNIT_SELECT_PANEL_2;	// 機体選択パネル２P
 
-	public SelectInfoPanel		SELECTT_INFO_PANEL;		// 選択情報パネル
+	public SelectInfoPanel		SELECT_INFO_PANEL;		// 選択情報パネル
 
 	public UnityEngine.UI.Image IMG_BACKGROUND_TOP;		// 背景画像(上)
 	public UnityEngine.UI.Image IMG_BACKGROUND_BOTTOM;	// 背景画像(下)
@@ -37,12 +37,12 @@ public class SelectSceneManager : BaseSceneManager {
 
 		// Only VS shows the second player's panel; other modes show the info panel instead.
 		UNIT_SELECT_PANEL_2.gameObject.SetActive( Global.Instance.GetShareData().mGameMode == GameModeId.ID.VS );
-		SELECTT_INFO_PANEL.gameObject.SetActive( Global.Instance.GetShareData().mGameMode != GameModeId.ID.VS );
+		SELECT_INFO_PANEL.gameObject.SetActive( Global.Instance.GetShareData().mGameMode != GameModeId.ID.VS );
 
 		// activeInHierarchy also stays false if a parent is inactive, so the info panel is not
 		// initialised then.
-		if( SELECTT_INFO_PANEL.gameObject.activeInHierarchy ) {
-			SELECTT_INFO_PANEL.InitSelectInfoPanel( Global.Instance.GetShareData().mGameMode );
+		if( SELECT_INFO_PANEL.gameObject.activeInHierarchy ) {
+			SELECT_INFO_PANEL.InitSelectInfoPanel( Global.Instance.GetShareData().mGameMode );
 		}
 
 		// カーテンを開く

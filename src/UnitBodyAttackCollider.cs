@@ -43,20 +43,20 @@ public class UnitBodyAttackCollider : MonoBehaviour
             Transform transTargetParent1 = transTargetParent0.parent;
             if (transTargetParent1 != null)
             {
-                BaseUnit user = transTargetParent1.gameObject.GetComponent<BaseUnit>();
+                BaseUnit target = transTargetParent1.gameObject.GetComponent<BaseUnit>();
                 // 自身以外の指定した攻撃が当たった
-                if ( (user != null) && (mUser != user) )
+                if ( (target != null) && (mUser != target) )
                 {
-                    if (!user.IsMuteki()) // 当たる側が無敵状態じゃなくて
+                    if (!target.IsMuteki()) // 当たる側が無敵状態じゃなくて
                     {
                         // The attacker is drawn on top of the unit it hits.
                         mUser.SetOrderInLayerValue(1);
-                        user.SetOrderInLayerValue(0);
+                        target.SetOrderInLayerValue(0);
 
                         mUser.AddCombo();
-                        // Damage is whatever the attacker's current picture gives, so picture 3
+                        // Damage is whatever the attacker's current picture gives, so the damage pose
                         // registers a hit and a combo but deals zero power.
-                        user.AddDamage(mUser.GetNowBodyPower(), mUser.IsLeft() , mUser.GetNowAttackEffect() , mUser.GetNowAttackSound());
+                        target.AddDamage(mUser.GetNowBodyPower(), mUser.IsLeft() , mUser.GetNowAttackEffect() , mUser.GetNowAttackSound());
                     }
                 }
             }

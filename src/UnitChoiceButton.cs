@@ -51,7 +51,7 @@ public class UnitChoiceButton : MonoBehaviour {
         IMG_UNIT.color = ColorMaster.GetColor(mUnlockFlg ? ColorId.ID.WHITE : ColorId.ID.GRAY);
     }
 
-    public void ButtonAtion() {
+    public void ButtonAction() {
         // Locked characters play the miss sound and are reported through SelectLockedUnit instead
         // of being selected.
         if (mUnlockFlg) {

@@ -307,9 +307,9 @@ public class UnitGunman : BaseUnit {
         tmp.transform.SetParent(transform);
         MyGameobjectUtil.SetLocalPositionXY (tmp, 0.0f, 0.0f);
 
-        BulletGun shuriken = tmp.GetComponent<BulletGun>();
-        shuriken.SetObjEnable (false);
-        mGunList.Add (shuriken);
+        BulletGun gun = tmp.GetComponent<BulletGun>();
+        gun.SetObjEnable (false);
+        mGunList.Add (gun);
       }
     }
 

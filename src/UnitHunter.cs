@@ -205,9 +205,9 @@ public class UnitHunter : BaseUnit {
         tmp.transform.SetParent(transform);
         MyGameobjectUtil.SetLocalPositionXY (tmp, 0.0f, 0.0f);
 
-        BulletArrow shuriken = tmp.GetComponent<BulletArrow>();
-        shuriken.SetObjEnable (false);
-        mArrowList.Add (shuriken);
+        BulletArrow arrow = tmp.GetComponent<BulletArrow>();
+        arrow.SetObjEnable (false);
+        mArrowList.Add (arrow);
       }
     }
 

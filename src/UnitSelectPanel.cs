@@ -60,9 +60,9 @@ public class UnitSelectPanel : MonoBehaviour
 			// value runs 0 to 1 over one sine period. At 0.25 the icon is 1.1 wide and 0.9 tall,
 			// at 0.75 it is 0.9 by 1.1, and at 1 it is back to 1 by 1.
 			float value = 1.0f - mIconActionTime / ICON_ACTION_TIME;
-			float val1 = 1.0f + 0.1f * Mathf.Sin(value * 2.0f * Mathf.PI);
-			float val2 = 1.0f - 0.1f * Mathf.Sin(value * 2.0f * Mathf.PI);
-			MyGameobjectUtil.SetLocalScaleXY(IMG_UNIT_ICON.gameObject, val1, val2);
+			float scaleX = 1.0f + 0.1f * Mathf.Sin(value * 2.0f * Mathf.PI);
+			float scaleY = 1.0f - 0.1f * Mathf.Sin(value * 2.0f * Mathf.PI);
+			MyGameobjectUtil.SetLocalScaleXY(IMG_UNIT_ICON.gameObject, scaleX, scaleY);
 		}
 
 		//パネル回転

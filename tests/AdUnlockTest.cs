@@ -8,7 +8,7 @@ public class AdUnlockTest : GameTest
 	public void OnlyAFinishedAdUnlocksTheFighterAndTheUnlockIsSaved()
 	{
 		StartAtTitle();
-		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#10.ButtonAtion", "tap UnitUnlockButton.ButtonAction", "wait 1");
+		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#10.ButtonAction", "tap UnitUnlockButton.ButtonAction", "wait 1");
 		Assert.Equal("AdUnlockScene", Scene);
 
 		// The music stopped for the ad plays again once it is over, whatever its result.

@@ -32,7 +32,7 @@ public class BattleTest : GameTest
 		Global.Instance.GetRankingSD().UpdateArcadeBestScore(UnitId.ID.KNIGHT, 1);
 		Global.Instance.SaveRankingSD();
 		StartAtTitle();
-		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#18.ButtonAtion", "tap SelectSceneManager.GoBattle");
+		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#18.ButtonAction", "tap SelectSceneManager.GoBattle");
 		WaitForBout();
 		Assert.Equal(UnitId.ID.LUCIFER, Unit(0).GetParam().mUnitId);
 		Unit(1).SetCpuFlg(false);

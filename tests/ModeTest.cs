@@ -71,7 +71,7 @@ public class ModeTest : GameTest
 	public void VsCountsTheWinnerAndContinueRestartsWithTheSameFighters()
 	{
 		StartAtTitle();
-		Run("tap TitleSceneManager.BtnVs", "wait 1.5", "tap UnitChoiceButton#1.ButtonAtion", "tap SelectSceneManager.GoBattle");
+		Run("tap TitleSceneManager.BtnVs", "wait 1.5", "tap UnitChoiceButton#1.ButtonAction", "tap SelectSceneManager.GoBattle");
 		WaitForBout();
 		Assert.True(Find<WorldHud>(1) != null);
 		UnitId.ID first = Unit(0).GetParam().mUnitId, second = Unit(1).GetParam().mUnitId;

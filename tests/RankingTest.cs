@@ -31,7 +31,7 @@ public class RankingTest : GameTest
 		Assert.Equal("- ARCADE RANKING -", Text("BF_TITLE"));
 		Assert.Equal(9, board.LIST_RANK_LINE.Count);
 		Assert.Equal(3, board.LIST_RANK_LINE.Count(line => line.gameObject.activeSelf));
-		Assert.Equal("1. GUEST  3000pt", board.LIST_RANK_LINE[0].BF_LNE.GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("1. GUEST  3000pt", board.LIST_RANK_LINE[0].BF_LINE.GetComponent<UnityEngine.UI.Text>().text);
 		Assert.Equal(0.2f, board.LIST_RANK_LINE[0].IMG_BACK.color.a, 3);
 		Assert.NotEqual(0.2f, board.LIST_RANK_LINE[1].IMG_BACK.color.a, 3);
 		Assert.False(board.UNRANKED_LINE.gameObject.activeSelf);
@@ -43,7 +43,7 @@ public class RankingTest : GameTest
 	{
 		RankingBoard board = OpenRanking(-1, UnitId.ID.GUNMAN, 5);
 		Assert.True(board.UNRANKED_LINE.gameObject.activeSelf);
-		Assert.Equal("-. GUEST     5pt", board.UNRANKED_LINE.BF_LNE.GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("-. GUEST     5pt", board.UNRANKED_LINE.BF_LINE.GetComponent<UnityEngine.UI.Text>().text);
 		NoErrors();
 	}
 

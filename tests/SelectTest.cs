@@ -8,7 +8,7 @@ public class SelectTest : GameTest
 		Global.Instance.GetRankingSD().UpdateArcadeBestScore(UnitId.ID.CATWOMAN, 950);
 		Global.Instance.SaveRankingSD();
 		StartAtTitle();
-		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#3.ButtonAtion");
+		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#3.ButtonAction");
 
 		Assert.Equal(UnitId.ID.CATWOMAN, Find<UnitSelectPanel>().GetUnitId());
 		Assert.Equal("CATWOMAN", Text("BF_UNIT_NAME"));
@@ -22,7 +22,7 @@ public class SelectTest : GameTest
 	public void ALockedFighterShowsItsUnlockConditionAndIsNotChosen()
 	{
 		StartAtTitle();
-		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#10.ButtonAtion");
+		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#10.ButtonAction");
 
 		Assert.Equal(UnitId.ID.KNIGHT, Find<UnitSelectPanel>().GetUnitId());
 		Assert.Equal(" CLEAR ARCADE MODE     ", Text("BF_LINE_2"));
@@ -50,7 +50,7 @@ public class SelectTest : GameTest
 	{
 		StartAtTitle();
 		Global.Instance.GetPlaySD().AddScoreDetailValue(ScoreDetailId.ID.COIN, 7);
-		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#2.ButtonAtion", "tap SelectSceneManager.GoBattle", "wait 1.5");
+		Run("tap TitleSceneManager.BtnArcade", "wait 1.5", "tap UnitChoiceButton#2.ButtonAction", "tap SelectSceneManager.GoBattle", "wait 1.5");
 
 		Assert.Equal("BattleScene", Scene);
 		Assert.Equal(GameModeId.ID.ARCADE, Global.Instance.GetPlaySD().GetGameMode());
