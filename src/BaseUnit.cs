@@ -131,7 +131,7 @@ public class BaseUnit : BaseObj
 
         if (PREFAB_SHADOW != null) {
             if (mShadow == null) {
-                GameObject shadowObj = GameObject.Instantiate(PREFAB_SHADOW, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject shadowObj = GameObject.Instantiate(PREFAB_SHADOW, Vector3.zero, Quaternion.identity);
                 shadowObj.transform.SetParent(transform);
                 MyGameobjectUtil.SetLocalPositionXY(shadowObj, 0.0f, 0.0f);
                 mShadow = shadowObj.GetComponent<Shadow>();
@@ -624,7 +624,7 @@ public class BaseUnit : BaseObj
             if (mCoinList == null) {
                 mCoinList = new List<BulletCoin>();
                 for(int i = 0; i < MAX_COIN_NUM; i++) {
-                    GameObject obj = GameObject.Instantiate(PREFAB_COIN, Vector3.zero, Quaternion.identity) as GameObject;
+                    GameObject obj = GameObject.Instantiate(PREFAB_COIN, Vector3.zero, Quaternion.identity);
                     obj.transform.SetParent(transform);
                     MyGameobjectUtil.SetLocalPositionXY(obj, 0.0f, 0.0f);
                     BulletCoin com = obj.GetComponent<BulletCoin>();

@@ -129,11 +129,11 @@ public class MainCamera : MonoBehaviour
             posRatioY = (posRatioY - 0.5f) * 2;
         }
 
-        float topLength = (float)mZoomRatioY;
-        float bottomLength = 0.0f - (float)mZoomRatioY;
+        float topLength = mZoomRatioY;
+        float bottomLength = 0.0f - mZoomRatioY;
         float allYRange = topLength - bottomLength;
 
-        pos.y = 0.0f - (float)mZoomRatioY + (allYRange * posRatioY);
+        pos.y = 0.0f - mZoomRatioY + (allYRange * posRatioY);
 
         this.transform.localPosition = pos;
     }

@@ -129,7 +129,7 @@ public class PowerRing : MonoBehaviour
             LIST_CHIP = new List<Image>();
             for (int i = 0; i < CHIP_NUM; i++)
             {
-                GameObject chip = (GameObject)Instantiate(PREFAB_CHIP, Vector3.zero, Quaternion.identity);
+                GameObject chip = Instantiate(PREFAB_CHIP, Vector3.zero, Quaternion.identity);
                 chip.transform.SetParent(GROUP.transform);
                 // Every fourth chip, starting at index 2, is drawn full width as a tick mark; the
                 // rest are half width.

@@ -205,7 +205,7 @@ public class RankingBoard : MonoBehaviour {
 	/// </summary>
 	private RankingLineBoard CreateRankLine() {
 		// 生成
-		GameObject go = GameObject.Instantiate(this.PREFAB_RANK_LINE, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject go = GameObject.Instantiate(this.PREFAB_RANK_LINE, Vector3.zero, Quaternion.identity);
 		// Parent is set before local position and scale, so both are relative to the line group.
 		go.transform.SetParent(this.LINE_GROUP.transform);
 
@@ -213,8 +213,6 @@ public class RankingBoard : MonoBehaviour {
 		MyGameobjectUtil.SetLocalPositionXY(go, 0.0f, 0.0f);
 		MyGameobjectUtil.SetLocalScale(go, 1.0f, 1.0f, 1.0f);
 
-		RankingLineBoard lineBoard = go.GetComponent<RankingLineBoard>();
-
-		return lineBoard;
+		return go.GetComponent<RankingLineBoard>();
 	}
 }

@@ -41,8 +41,6 @@ public class RankingLineBoard : MonoBehaviour
 
         UnitParamData param = UnitParamMaster.GetParam(unitId);
 
-        bool isEn = Global.Instance.IsEnglish();
-
         // Rank 0 or below is shown as a dash.
         string rankText = (rank > 0) ? "" + rank : "-";
         // Name is left padded to 6 characters and score right aligned to 4, keeping columns

@@ -23,8 +23,6 @@ public class ResultBoard : MonoBehaviour
 
     public void OpenResultBoard(GameModeId.ID mode, UnitId.ID unitId, int score)
     {
-        bool isEn = Global.Instance.IsEnglish();
-
         mGameMode = mode;
         mUnitId = unitId;
         mScore = score;

@@ -49,8 +49,7 @@ private const int PIC_IDX_ATK_B = 14;
   /// Pose 3 deals no body damage.
   /// </summary>
   override protected int SubGetNowBodyPower () {
-    int index = GetPicIndex();
-    switch(index){
+    switch(GetPicIndex()){
       case POSE_IDX_DAMAGE:
       return 0;
     }
@@ -192,7 +191,7 @@ private const int PIC_IDX_ATK_B = 14;
     if (mArrowList == null) {
       mArrowList = new List<BulletLoveArrow> ();
       for (int i = 0; i < MAX_ARROW_NUM; i++) {
-        GameObject arrowObj = (GameObject)Instantiate(PREFAB_LOVE_ARROW,Vector3.zero , Quaternion.identity);
+        GameObject arrowObj = Instantiate(PREFAB_LOVE_ARROW,Vector3.zero , Quaternion.identity);
         arrowObj.transform.SetParent (transform);
         MyGameobjectUtil.SetLocalPositionXY (arrowObj , 0, 0);
         

@@ -313,7 +313,7 @@ public class UnitBattlecrab : BaseUnit {
 
 			// 初期化時用のイテレーション
 			for (int i = 0; i < MAX_AQUA_NUM; i++) {
-				GameObject obj = (GameObject)Instantiate(PREFAB_AQUA_BALL, Vector3.zero, Quaternion.identity);
+				GameObject obj = Instantiate(PREFAB_AQUA_BALL, Vector3.zero, Quaternion.identity);
 				obj.transform.SetParent(transform);
 				MyGameobjectUtil.SetLocalPositionXY(obj, 0, 0);
 

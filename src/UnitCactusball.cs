@@ -59,8 +59,6 @@ public class UnitCactusball : BaseUnit {
 	/// </summary>
 	/// <param name="deltaTime">経過時間</param>
 	protected override void SubUnitUpdate(float deltaTime) {
-		int picIdx = GetPicIndex();
-
 		mRollingCount -= deltaTime;
 		if (mRollingCount <= 0) {
 			mRollingCount = ROLLING_INTERVAL;

@@ -303,7 +303,7 @@ public class UnitGunman : BaseUnit {
     if (mGunList == null) {
       mGunList = new List<BulletGun>();
       for (int i = 0; i < MAX_GUN_NUM; ++i) {
-        GameObject tmp = Instantiate(PREFAB_GUN, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject tmp = Instantiate(PREFAB_GUN, Vector3.zero, Quaternion.identity);
         tmp.transform.SetParent(transform);
         MyGameobjectUtil.SetLocalPositionXY (tmp, 0.0f, 0.0f);
 

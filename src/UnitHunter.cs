@@ -201,7 +201,7 @@ public class UnitHunter : BaseUnit {
     if (mArrowList == null) {
       mArrowList = new List<BulletArrow>();
       for (int i = 0; i < MAX_ARROW_NUM; ++i) {
-        GameObject tmp = (GameObject)Instantiate(PREFAB_ARROW, Vector3.zero, Quaternion.identity);
+        GameObject tmp = Instantiate(PREFAB_ARROW, Vector3.zero, Quaternion.identity);
         tmp.transform.SetParent(transform);
         MyGameobjectUtil.SetLocalPositionXY (tmp, 0.0f, 0.0f);
 

@@ -429,7 +429,7 @@ public class UnitLucifer : BaseUnit
             mDarkBallMList = new List<BulletDarkBallM>();
             for (int i = 0; i < MAX_DARK_BALL_M_NUM; ++i)
             {
-                GameObject ballObj = Instantiate(PREFAB_DARK_BALL_M, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject ballObj = Instantiate(PREFAB_DARK_BALL_M, Vector3.zero, Quaternion.identity);
                 // The balls are parented to the unit at local origin, so they are destroyed along
                 // with the unit.
                 ballObj.transform.SetParent(transform);
@@ -506,7 +506,7 @@ public class UnitLucifer : BaseUnit
             mDarkBallLList = new List<BulletDarkBallL>();
             for (int i = 0; i < MAX_DARK_BALL_L_NUM; ++i)
             {
-                GameObject ballObj = Instantiate(PREFAB_DARK_BALL_L, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject ballObj = Instantiate(PREFAB_DARK_BALL_L, Vector3.zero, Quaternion.identity);
                 ballObj.transform.SetParent(transform);
                 MyGameobjectUtil.SetLocalPositionXY(ballObj, 0f, 0f);
 

@@ -527,7 +527,7 @@ public class UnitMachinist : BaseUnit
             mShellList = new List<BulletShell>();
             for (int i = 0; i < MAX_SHELL_NUM; ++i)
             {
-                GameObject ballObj = Instantiate(PREFAB_SHELL, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject ballObj = Instantiate(PREFAB_SHELL, Vector3.zero, Quaternion.identity);
                 ballObj.transform.SetParent(transform);
                 MyGameobjectUtil.SetLocalPositionXY(ballObj, 0f, 0f);
 
@@ -601,7 +601,7 @@ public class UnitMachinist : BaseUnit
             mWaveList = new List<BulletShockWave>();
             for (int i = 0; i < MAX_SHOCKWAVE_NUM; ++i)
             {
-                GameObject ballObj = Instantiate(PREFAB_SHOCKWAVE, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject ballObj = Instantiate(PREFAB_SHOCKWAVE, Vector3.zero, Quaternion.identity);
                 ballObj.transform.SetParent(transform);
                 MyGameobjectUtil.SetLocalPositionXY(ballObj, 0f, 0f);
 

@@ -272,7 +272,7 @@ public class UnitSwordsman : BaseUnit
                 DoLookEnemy(enemy);
                 // Aims near straight down, tilted 20 degrees according to which way the unit
                 // faces.
-                ChargeStart(0.2f, -90.0f + (IsLeft() ? +-20 : +20), 0.9f);
+                ChargeStart(0.2f, -90.0f + (IsLeft() ? -20 : +20), 0.9f);
             }
             // もし敵との距離が離れててランダム値がこの数値以下になっていたら
             else if((enemyDistance > 0.5f) && (RandomManager.Instance.GetRand() < 0.5f))

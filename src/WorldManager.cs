@@ -397,7 +397,7 @@ public class WorldManager : MonoBehaviour {
 		}
 		UnitParamData unitParam = UnitParamMaster.GetParam(id);
 		GameObject prefab = UNIT_POOL.transform.Find(unitParam.mNameFile).gameObject;
-		GameObject clone = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject clone = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity);
 		clone.transform.SetParent(WORLD.transform);
 		MyGameobjectUtil.SetLocalPositionXY(clone, 0.0f, 0.0f);
 		BaseUnit unit = clone.GetComponent<BaseUnit>();
