@@ -22,7 +22,7 @@ public class UnitGunman : BaseUnit {
   private const int PIC_IDX_ATK_BR = 13;
   private const int PIC_IDX_ATK_B = 14;
   /// <summary>
-  /// RGUN is not used by the code shown here.
+  /// RGUN is not used by this unit.
   /// </summary>
   private const int PIC_IDX_ATK_RGUN = 15;
 
